@@ -1,0 +1,32 @@
+using Microsoft.Office.Interop.Excel;
+using System;
+
+namespace Velmeren.Common.Excel
+{
+    public partial class ExcelOperation : IDisposable
+    {
+        public System.Drawing.Font GetFont(int row, int column)
+        {
+            using (ComStack c = new ComStack())
+            {
+                // Cells, the cell range and its Font are each added to the stack so all three COM
+                // objects are released when the using block ends.
+                dynamic currentFont = c.Add(c.Add(c.Add(excelSheet.Cells)[row, column]).Font);
+                // The bits match FontStyle flags: Bold is 1, Italic is 2 and Underline is 4.
+                int type = 0;
+                if (currentFont.Bold)
+                    type++;
+                if (currentFont.Italic)
+                    type += 2;
+                // Only single, double and double-accounting underlines set the Underline flag.
+                if (currentFont.Underline == (int)XlUnderlineStyle.xlUnderlineStyleDouble
+                    || currentFont.Underline == (int)XlUnderlineStyle.xlUnderlineStyleSingle
+                    || currentFont.Underline == (int)XlUnderlineStyle.xlUnderlineStyleDoubleAccounting)
+                {
+                    type += 4;
+                }
+                return new System.Drawing.Font((string)(currentFont.Name), (float)(currentFont.Size), (System.Drawing.FontStyle)type);
+            }
+        }
+    }
+}

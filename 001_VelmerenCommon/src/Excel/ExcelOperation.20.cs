@@ -1,0 +1,47 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Velmeren.Common.Excel
+{
+    public partial class ExcelOperation : IDisposable
+    {
+        
+
+        #region
+
+        public void SetFont(int row, int column, Font font)
+        {
+            using (ComStack cs = new ComStack())
+            {
+                // Each COM object in the chain (Cells, the cell, its Font) is registered with the
+                // stack so disposal releases all three; chaining without Add would leak the
+                // intermediate references.
+                dynamic excelFont = cs.Add(cs.Add(cs.Add(excelSheet.Cells)[row, column]).Font);
+                excelFont.Name = font.Name;
+                excelFont.Size = font.Size;
+                excelFont.Bold = font.Bold;
+                excelFont.Italic = font.Italic;
+                // Underline is only ever set, never cleared, so a cell that is already underlined
+                // stays underlined when a non-underlined font is applied.
+                if (font.Underline)
+                {
+                    excelFont.Underline = XlUnderlineStyle.Single;
+                }
+            }
+        }
+
+        public void SetFontStyle(string cell1, string cell2, bool bold, bool italic, XlUnderlineStyle underline)
+        {
+            using (ComStack cs = new ComStack())
+            {
+                // The Range is taken from Cells using the two corner addresses.
+                dynamic excelFont = cs.Add(cs.Add(cs.Add(excelSheet.Cells).Range[cell1, cell2]).Font);
+                excelFont.Bold = bold;
+                excelFont.Italic = italic;
+                excelFont.Underline = underline;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,39 @@
+using log4net;
+using System;
+
+namespace Velmeren.Common.Excel
+{
+    public partial class ExcelOperation : IDisposable
+    {
+        public void SetColumnNumberFormatLocal(int column1, int column2, string numberFormat)
+        {
+            using (ComStack comBook = new ComStack())
+            {
+                // Columns column1 through column2 are spanned as one range, so all columns between
+                // them are included whatever order the two numbers come in. Each COM object is
+                // pushed onto comBook so it is released when the using block ends.
+                comBook.Add(excelSheet.Range[comBook.Add(excelSheet.Columns[column1]), comBook.Add(excelSheet.Columns[column2])]).NumberFormatLocal = numberFormat;
+            }
+        }
+
+        public void SetRowNumberFormatLocal(int row, string numberFormat)
+        {
+            // A single row is treated as the span from row to itself.
+            SetRowNumberFormatLocal(row, row, numberFormat);
+        }
+
+        public void SetRowNumberFormatLocal(int row1, int row2, string numberFormat)
+        {
+            using (ComStack comBook = new ComStack())
+            {
+                comBook.Add(excelSheet.Rows[getRangeString(row1, row2)]).NumberFormatLocal = numberFormat;
+            }
+        }
+
+        public void SetNumberFormatLocal(int row, int column, string numberFormat)
+        {
+            // A single cell is treated as a one-cell rectangle from (row, column) to itself.
+            SetNumberFormatLocal(row, column, row, column, numberFormat);
+        }
+    }
+}

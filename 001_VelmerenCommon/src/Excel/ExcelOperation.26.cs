@@ -1,0 +1,50 @@
+using log4net;
+using System;
+
+
+namespace Velmeren.Common.Excel
+{
+    public partial class ExcelOperation : IDisposable
+    {
+        /// <summary>
+        /// Rows and columns are 1-based Excel indices.
+        /// </summary>
+        public void SetBorder(int row1, int column1, int row2, int column2, XlBordersIndex bordersIndex, XlLineStyle lineStyle, XlBorderWeight borderWeight)
+        {
+            // Every intermediate COM object, including the cell objects used only as range
+            // corners, goes through c.Add so it is released when the block ends; an unreleased
+            // reference can keep the Excel process alive.
+            using (ComStack c = new ComStack())
+            {
+                // Get Range
+                dynamic ws_ = c.Add(excelSheet.Cells);
+
+                // Set Border
+                dynamic range_ = c.Add(excelSheet.Range[c.Add(ws_[row1, column1]), c.Add(ws_[row2, column2])]);
+
+                // Both the Borders collection and the selected border are tracked, since each is a
+                // separate COM reference.
+                dynamic border_ = c.Add(c.Add(range_.Borders)[bordersIndex]);
+
+                border_.Weight = borderWeight;
+
+                border_.LineStyle = lineStyle;
+            }
+        }
+
+        public void SetBorderAround(string cell1, string cell2, XlLineStyle lineStyle, XlBorderWeight borderWeight)
+        {
+            using (ComStack c = new ComStack())
+            {
+                // Get Range
+                dynamic range_ = c.Add(excelSheet.Range[cell1, cell2]);
+
+                dynamic border_ = c.Add(c.Add(range_.BorderAround));
+
+                border_.Weight = borderWeight;
+
+                border_.LineStyle = lineStyle;
+            }
+        }
+    }
+}

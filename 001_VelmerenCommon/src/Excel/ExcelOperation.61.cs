@@ -1,0 +1,8 @@
+using System;
+
+namespace Velmeren.Common.Excel
+{
+    public partial class ExcelOperation : IDisposable
+    {
+    }
+}
