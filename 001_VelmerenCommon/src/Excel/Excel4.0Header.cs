@@ -231,4 +231,85 @@ namespace Velmeren.Common.Excel
         xlMSDOS = 3,
         xlWindows = 2
     }
+
+    /// <summary>
+    /// 画像の配置
+    /// </summary>
+    public enum PictureAlignment
+    {
+        TopLeft,
+        TopCenter,
+        TopRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        BottomLeft,
+        BottomCenter,
+        BottomRight
+    }
+
+    public enum XlFileFormat
+    {
+        xlWorkbookNormal = -4143,
+        xlCSV = 6,
+        xlTemplate = 17,
+        xlTextWindows = 20,
+        xlUnicodeText = 42,
+        xlHtml = 44,
+        xlXMLSpreadsheet = 46,
+        xlExcel12 = 50,
+        xlOpenXMLWorkbook = 51,
+        xlOpenXMLWorkbookMacroEnabled = 52,
+        xlOpenXMLTemplate = 54,
+        xlExcel8 = 56,
+        xlOpenDocumentSpreadsheet = 60
+    }
+
+    public enum XlBordersIndex
+    {
+        xlDiagonalDown = 5,
+        xlDiagonalUp = 6,
+        xlEdgeLeft = 7,
+        xlEdgeTop = 8,
+        xlEdgeBottom = 9,
+        xlEdgeRight = 10,
+        xlInsideVertical = 11,
+        xlInsideHorizontal = 12
+    }
+
+    public enum XlLineStyle
+    {
+        xlLineStyleNone = -4142,
+        xlDouble = -4119,
+        xlDot = -4118,
+        xlDash = -4115,
+        xlContinuous = 1,
+        xlDashDot = 4,
+        xlDashDotDot = 5,
+        xlSlantDashDot = 13
+    }
+
+    public enum XlPattern
+    {
+        xlPatternVertical = -4166,
+        xlPatternUp = -4162,
+        xlPatternNone = -4142,
+        xlPatternHorizontal = -4128,
+        xlPatternGray75 = -4126,
+        xlPatternGray50 = -4125,
+        xlPatternGray25 = -4124,
+        xlPatternDown = -4121,
+        xlPatternAutomatic = -4105,
+        xlPatternSolid = 1,
+        xlPatternChecker = 9,
+        xlPatternSemiGray75 = 10,
+        xlPatternLightHorizontal = 11,
+        xlPatternLightVertical = 12,
+        xlPatternLightDown = 13,
+        xlPatternLightUp = 14,
+        xlPatternGrid = 15,
+        xlPatternCrissCross = 16,
+        xlPatternGray16 = 17,
+        xlPatternGray8 = 18
+    }
 }

@@ -18,5 +18,25 @@ namespace Velmeren.Common.Excel
                 SetImageValues(row, column, data);
             }
         }
+
+        /// <summary>
+        /// 2次元データのうち画像情報の要素を、そのセルに画像として貼り付ける
+        /// </summary>
+        /// <param name="row">行番号</param>
+        /// <param name="column">列番号</param>
+        /// <param name="data">2次元データ</param>
+        public void SetImageValues(int row, int column, object[,] data)
+        {
+            for (int i = 0; i < data.GetLength(0); i++)
+            {
+                for (int j = 0; j < data.GetLength(1); j++)
+                {
+                    if (data[i, j] is ExcelImageInfo imageInfo)
+                    {
+                        AddPicture(imageInfo, row + i, column + j);
+                    }
+                }
+            }
+        }
     }
 }

@@ -1,4 +1,3 @@
-using Microsoft.Office.Interop.Excel;
 using System;
 
 namespace Velmeren.Common.Excel
@@ -19,9 +18,9 @@ namespace Velmeren.Common.Excel
                 if (currentFont.Italic)
                     type += 2;
                 // Only single, double and double-accounting underlines set the Underline flag.
-                if (currentFont.Underline == (int)XlUnderlineStyle.xlUnderlineStyleDouble
-                    || currentFont.Underline == (int)XlUnderlineStyle.xlUnderlineStyleSingle
-                    || currentFont.Underline == (int)XlUnderlineStyle.xlUnderlineStyleDoubleAccounting)
+                if (currentFont.Underline == (int)XlUnderlineStyle.Double
+                    || currentFont.Underline == (int)XlUnderlineStyle.Single
+                    || currentFont.Underline == (int)XlUnderlineStyle.DoubleAccounting)
                 {
                     type += 4;
                 }

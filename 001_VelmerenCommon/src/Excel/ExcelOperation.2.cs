@@ -1,9 +1,6 @@
 using System;
-using Excel = Microsoft.Office.Interop.Excel;
 using log4net;
-using Microsoft.Office.Interop.Excel;
 using Velmeren.Common.Exception;
-using Application = Microsoft.Office.Interop.Excel.Application;
 
 
 namespace Velmeren.Common.Excel

@@ -1,7 +1,5 @@
 using System;
 using log4net;
-using excel = Microsoft.Office.Interop.Excel;
-using Velmeren.Common.Database;
 using System.Data.OleDb;
 
 namespace Velmeren.Common.Excel
@@ -23,7 +21,7 @@ namespace Velmeren.Common.Excel
             }
         }
 
-        public void SetBorder(string cell1, string cell2, excel.XlBordersIndex bordersIndex, excel.XlLineStyle lineStyle)
+        public void SetBorder(string cell1, string cell2, XlBordersIndex bordersIndex, XlLineStyle lineStyle)
         {
             using (ComStack comstack = new ComStack())
             {

@@ -2,8 +2,6 @@ using System;
 
 namespace Velmeren.Common.Excel
 {
-    using Excel = Microsoft.Office.Interop.Excel;
-
     /// <summary>
     /// 對指定的 excel 檔做基本操作
     /// </summary>

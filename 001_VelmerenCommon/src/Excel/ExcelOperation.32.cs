@@ -7,10 +7,6 @@ namespace Velmeren.Common.Excel
     /// </summary>
     public partial class ExcelOperation : IDisposable
     {
-        /// <summary>
-        /// Excelシート
-        /// </summary>
-        private dynamic excelSheet;
 
         /// <summary>
         /// セル結合解除をおこないます

@@ -1,5 +1,4 @@
 using log4net;
-using Microsoft.Office.Interop.Excel;
 using System;
 using System.Data.OleDb;
 using System.Web;

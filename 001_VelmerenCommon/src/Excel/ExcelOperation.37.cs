@@ -1,4 +1,3 @@
-using Velmeren.Common.Types;
 using System;
 
 namespace Velmeren.Common.Excel

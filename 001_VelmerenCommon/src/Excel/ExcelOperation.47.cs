@@ -1,7 +1,4 @@
 using System;
-using Microsoft.Office.Core;
-using Microsoft.Office.Interop.Excel;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Drawing.Printing;
 using System.Drawing;
 using System.Diagnostics.CodeAnalysis;

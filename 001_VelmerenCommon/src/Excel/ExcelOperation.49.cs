@@ -8,7 +8,6 @@ namespace Velmeren.Common.Excel
     {
         #region Global Variable Zone
 
-        private dynamic excelSheet;
         #endregion
 
         public void AddPicture(string path, MsoTriState linkToFile, MsoTriState saveWithDocument, double left, double top)

@@ -1,22 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Microsoft.Office.Core;
-using Microsoft.Office.Interop.Excel;
 
 using log4net;
 
-using app = Microsoft.Office.Interop.Excel.Application;
 using dataTable = System.Data.DataTable;
-using Velmeren.Common.System;
 
 namespace Velmeren.Common.Excel
 {
     public partial class ExcelOperation : IDisposable
     {
-        private dynamic excelSheet;
-
-        public XlWindowView ActiveWindowView { get; set; }
 
         /// <summary>
         /// Switches to page break preview and parks the cursor on the last used cell before

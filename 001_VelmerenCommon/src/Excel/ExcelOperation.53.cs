@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Windows.Forms;
-using Velmeren.Common.Win32;
-using Velmeren.Common.Helper;
-using Velmeren.Common.Entities;
 using log4net;
 
 namespace Velmeren.Common.Excel

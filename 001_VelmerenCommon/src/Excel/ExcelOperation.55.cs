@@ -1,8 +1,6 @@
 using System;
 using Velmeren.Common;
 using Velmeren.Common.Exception;
-using Velmeren.Diagnostics;
-using Velmeren.Resources;
 using System.Reflection;
 
 namespace Velmeren.Common.Excel

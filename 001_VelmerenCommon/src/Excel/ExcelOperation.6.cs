@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Data.OleDb;
 using System.Reflection;
-using Microsoft.Office.Interop.Excel;
 
 namespace Velmeren.Common.Excel
 {

@@ -1,9 +1,7 @@
-using ChartEnum;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using ShapeType = ChartEnum.ShapeType;
 using Velmeren.Common.Exception;
 
 namespace Velmeren.Common.Excel

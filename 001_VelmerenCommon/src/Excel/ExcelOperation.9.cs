@@ -1,5 +1,4 @@
 using System;
-using Velmeren.Common.Help;
 
 namespace Velmeren.Common.Excel
 {

@@ -34,7 +34,7 @@ namespace Velmeren.Common.Excel
             {
                 File.Delete(this.TempFilePath);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 VelmerenLogger.Log(ex);
             }

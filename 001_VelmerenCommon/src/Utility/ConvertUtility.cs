@@ -7,7 +7,7 @@ namespace Velmeren.Common.Utility
     /// whose ToString is empty or whitespace) as the given default, and hands any other value to
     /// System.Convert, which throws on values it cannot convert.
     /// </summary>
-    public class ConvertUtility
+    public static class ConvertUtility
     {
         /// <summary>
         /// 変数が空かどうか
@@ -121,7 +121,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static string ToString(object value, string defaultValue = "")
+        public static string ToString(this object value, string defaultValue = "")
         {
             if (!IsBlank(value))
             {
@@ -139,7 +139,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static bool ToBoolean(object value, bool defaultValue = false)
+        public static bool ToBoolean(this object value, bool defaultValue = false)
         {
             if (IsBlank(value))
             {
@@ -183,7 +183,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static int ToInt(object value, int defaultValue = 0)
+        public static int ToInt(this object value, int defaultValue = 0)
         {
             if (!IsBlank(value))
             {
@@ -201,7 +201,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static int? ToIntNullable(object value, int? defaultValue = default(int?))
+        public static int? ToIntNullable(this object value, int? defaultValue = default(int?))
         {
             if (!IsBlank(value))
             {
@@ -217,7 +217,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static Int64 ToLong(object value, Int64 defaultValue = 0)
+        public static Int64 ToLong(this object value, Int64 defaultValue = 0)
         {
             if (!IsBlank(value))
             {
@@ -233,7 +233,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static Int64? ToLongNullable(object value, Int64? defaultValue = default(Int64?))
+        public static Int64? ToLongNullable(this object value, Int64? defaultValue = default(Int64?))
         {
             if (!IsBlank(value))
             {
@@ -249,7 +249,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static Single ToFloat(object value, Single defaultValue = 0)
+        public static Single ToFloat(this object value, Single defaultValue = 0)
         {
             if (!IsBlank(value))
             {
@@ -265,7 +265,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static Single? ToFloatNullable(object value, Single? defaultValue = default(Single?))
+        public static Single? ToFloatNullable(this object value, Single? defaultValue = default(Single?))
         {
             if (!IsBlank(value))
             {
@@ -281,7 +281,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static double ToDouble(object value, double defaultValue = 0)
+        public static double ToDouble(this object value, double defaultValue = 0)
         {
             if (!IsBlank(value))
             {
@@ -297,7 +297,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static double? ToDoubleNullable(object value, double? defaultValue = default(double?))
+        public static double? ToDoubleNullable(this object value, double? defaultValue = default(double?))
         {
             if (!IsBlank(value))
             {
@@ -313,7 +313,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static UInt32 ToUInt(object value, UInt32 defaultValue = 0)
+        public static UInt32 ToUInt(this object value, UInt32 defaultValue = 0)
         {
             if (!IsBlank(value))
             {
@@ -329,7 +329,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static UInt32? ToUIntNullable(object value, UInt32? defaultValue = default(UInt32?))
+        public static UInt32? ToUIntNullable(this object value, UInt32? defaultValue = default(UInt32?))
         {
             if (!IsBlank(value))
             {
@@ -345,7 +345,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static UInt64 ToULong(object value, UInt64 defaultValue = 0)
+        public static UInt64 ToULong(this object value, UInt64 defaultValue = 0)
         {
             if (!IsBlank(value))
             {
@@ -361,7 +361,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static UInt64? ToULongNullable(object value, UInt64? defaultValue = default(UInt64?))
+        public static UInt64? ToULongNullable(this object value, UInt64? defaultValue = default(UInt64?))
         {
             if (!IsBlank(value))
             {
@@ -377,7 +377,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static decimal ToDecimal(object value, decimal defaultValue = 0)
+        public static decimal ToDecimal(this object value, decimal defaultValue = 0)
         {
             if (!IsBlank(value))
             {
@@ -395,7 +395,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static decimal? ToDecimalNullable(object value, decimal? defaultValue = default(decimal?))
+        public static decimal? ToDecimalNullable(this object value, decimal? defaultValue = default(decimal?))
         {
             if (!IsBlank(value))
             {
@@ -411,7 +411,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static DateTime ToDateTime(object value, DateTime defaultValue = default(DateTime))
+        public static DateTime ToDateTime(this object value, DateTime defaultValue = default(DateTime))
         {
             if (!IsBlank(value))
             {
@@ -429,7 +429,7 @@ namespace Velmeren.Common.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue">nullを変わらる時デフォルト値</param>
         /// <returns></returns>
-        public static DateTime? ToDateTimeNullable(object value, DateTime? defaultValue = default(DateTime?))
+        public static DateTime? ToDateTimeNullable(this object value, DateTime? defaultValue = default(DateTime?))
         {
             if (!IsBlank(value))
             {
