@@ -109,7 +109,8 @@ namespace Velmeren.Common.Utility
                 return path.Replace(PathSpecialCharacter.ProgramFilesX86, Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86));
             }
 
-            return path;
+            // Without a placeholder, environment variables such as %TEMP% are expanded.
+            return Environment.ExpandEnvironmentVariables(path);
         }
     }
 
