@@ -252,6 +252,9 @@ namespace torsario.Common.Csv {
             if (value == null) {
                 value = string.Empty;
             }
+            if (trimNewLine) {
+                value = value.Replace(newLine, string.Empty);
+            }
 
             // A value is quoted when it holds the newline or delimiter text, unless it already
             // starts and ends with a quote, in which case it is written unchanged.
