@@ -147,6 +147,9 @@ namespace Velmeren.Common.Mail
                     AlternateView view = AlternateView.CreateAlternateViewFromString(astrBody, Encoding.GetEncoding("iso-2022-jp"), "text/plain");
                     view.TransferEncoding = System.Net.Mime.TransferEncoding.SevenBit;
                     msg.AlternateViews.Add(view);
+                    // Mono writes a lone view beside attachments outside any MIME part; with a Body,
+                    // even an empty one, it nests the view in a multipart/alternative part.
+                    msg.Body = string.Empty;
 
                     if (astrAttachmentFile != null)
                     {

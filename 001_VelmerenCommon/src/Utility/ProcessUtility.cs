@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel;
 using System.Diagnostics;
 
 namespace Velmeren.Common.Utility
@@ -35,7 +37,15 @@ namespace Velmeren.Common.Utility
             }
             // The Process returned by Process.Start is dropped without waiting or disposing, so
             // the call returns immediately.
-            Process.Start(startInfo);
+            try
+            {
+                Process.Start(startInfo);
+            }
+            catch (Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                // Mono's shell start opens no document or URL (it never calls xdg-open): call it here
+                Process.Start("xdg-open", "\"" + fileName + "\"");
+            }
         }
 
         /// <summary>
