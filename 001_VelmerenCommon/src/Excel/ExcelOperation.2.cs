@@ -106,7 +106,7 @@ namespace Velmeren.Common.Excel
             try
             {
                 // launch Excel application and retrieve the new instance
-                this.excelApplication = Activator.CreateInstance(Type.GetTypeFromProgID(ExcelProgramID, true));
+                this.excelApplication = Microsoft.VisualBasic.Interaction.CreateObject(ExcelProgramID);
             }
             catch (System.Exception Ex)
             {

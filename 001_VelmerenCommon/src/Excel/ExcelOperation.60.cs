@@ -124,7 +124,7 @@ namespace Velmeren.Common.Excel
                     throw new VelmerenCommonException("macro argument count over!!");
                 }
 
-                this.excelApplication.Run(macro);
+                Microsoft.VisualBasic.Interaction.CallByName(this.excelApplication, "Run", Microsoft.VisualBasic.CallType.Method, new object[] { macro }.Concat(args ?? new object[0]).ToArray());
             }
             catch
             {

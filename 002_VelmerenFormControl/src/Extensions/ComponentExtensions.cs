@@ -14,11 +14,17 @@ namespace Velmeren.FormControl.Extensions
         /// </summary>
         public static bool IsDesignMode(this Component target)
         {
-            // Treated as design mode only when not a ClickOnce deployment and running in the
-            // default AppDomain; a non-ClickOnce run in that domain also counts.
+            // Treated as design mode only when running in the default AppDomain and not a ClickOnce
+            // deployment. ClickOnce is asked in a method of its own, reached only in that domain,
+            // because Mono lacks it and fails to compile any method naming it.
             return
-                !ApplicationDeployment.IsNetworkDeployed &&
-                AppDomain.CurrentDomain.FriendlyName == "DefaultDomain";
+                AppDomain.CurrentDomain.FriendlyName == "DefaultDomain" &&
+                !isNetworkDeployed();
+        }
+
+        private static bool isNetworkDeployed()
+        {
+            return ApplicationDeployment.IsNetworkDeployed;
         }
     }
 }

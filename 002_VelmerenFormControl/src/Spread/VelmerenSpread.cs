@@ -2101,7 +2101,8 @@ namespace Velmeren.FormControl.Spread
         /// <param name="path">ファイルパス</param>
         protected virtual void openFile(string path)
         {
-            var tmpProcess = System.Diagnostics.Process.Start(path);
+            // Mono opens no document by itself, so on Unix the file goes to xdg-open.
+            var tmpProcess = Environment.OSVersion.Platform == PlatformID.Unix ? System.Diagnostics.Process.Start("xdg-open", "\"" + path + "\"") : System.Diagnostics.Process.Start(path);
             if (tmpProcess != null)
             {
                 // Waits up to 10 seconds (10000 ms) for the opened program. Process.Start can
@@ -2191,10 +2192,8 @@ namespace Velmeren.FormControl.Spread
             this.ActiveSheet.AddRows(row, count);
 
             var sheet = this.Sheets[this.ActiveSheetIndex];
-            // Puts the active cell on the row after the insertion point. For an append at RowCount
-            // that is the first new row plus one only when one row was added. Rows added in the
-            // middle take the cell one row below the start.
-            sheet.SetActiveCell(row + 1, 0);
+            // Puts the active cell on the first new row.
+            sheet.SetActiveCell(row, 0);
 
             this.ShowActiveCell(VerticalPosition.Top, HorizontalPosition.Left);
 
