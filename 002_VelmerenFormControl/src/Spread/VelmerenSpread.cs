@@ -544,6 +544,7 @@ namespace Velmeren.FormControl.Spread
             this.UseOutputCsv = true;
             this.UseSort = true;
             this.UseFrozen = true;
+            this.UseClipboardCopy = true;
 
             // Subscribing here makes sheets added after construction, including designer-added
             // ones, pass through sheetChanged.
@@ -2225,10 +2226,9 @@ namespace Velmeren.FormControl.Spread
                 // 列選択が行われている場合
                 if (sheet.GetSelections().Length > 0)
                 {
-                    // Each selection range is removed in turn. Later ranges are not shifted for
-                    // rows earlier ranges removed, so several disjoint selections remove by their
-                    // original indexes.
-                    foreach (var cellRange in sheet.GetSelections())
+                    // Ranges are removed from the bottom up, so a removal does not shift the rows
+                    // of a range still to be removed.
+                    foreach (var cellRange in sheet.GetSelections().OrderByDescending(r => r.Row))
                     {
                         // 行ヘッダー全選択の場合
                         if (cellRange.Row < 0)

@@ -121,9 +121,10 @@ namespace Velmeren.Tests.FormControl
 
                 spread.RemoveRows();
                 Assert.Equal(5, sheet.RowCount);
-                sheet.AddSelection(0, 0, 2, 1);
+                sheet.AddSelection(0, 0, 1, 1);
+                sheet.AddSelection(4, 0, 1, 1);
                 spread.RemoveRows();
-                Assert.Equal(new[] { "A1", "C3", "" }, Enumerable.Range(0, sheet.RowCount).Select(r => spread.GetString(r, Col.Code)));
+                Assert.Equal(new[] { "", "A1", "C3" }, Enumerable.Range(0, sheet.RowCount).Select(r => spread.GetString(r, Col.Code)));
 
                 Assert.True(spread.CanSelect);
                 spread.Clear();
@@ -270,14 +271,19 @@ namespace Velmeren.Tests.FormControl
         [Theory]
         [InlineData(true, MouseButtons.Right, -1, 0, true)]
         [InlineData(false, MouseButtons.Right, 0, -1, true)]
+        [InlineData(null, MouseButtons.Right, -1, 0, true)]
         [InlineData(true, MouseButtons.Left, -1, 0, false)]
         [InlineData(true, MouseButtons.Right, 0, 0, false)]
-        public void MenuOpensOnHeaderRightClickWithTheItemsSwitchedOn(bool use, MouseButtons button, int row, int column, bool shown)
+        public void MenuOpensOnHeaderRightClickWithTheItemsSwitchedOn(bool? set, MouseButtons button, int row, int column, bool shown)
         {
             WinFormsCollection.Run(() =>
             {
                 var spread = TestSpread.Create();
-                spread.UseOutputExcel = spread.UseOutputCsv = spread.UseSort = spread.UseFrozen = spread.UseClipboardCopy = use;
+                var use = set ?? true;
+                if (set != null)
+                {
+                    spread.UseOutputExcel = spread.UseOutputCsv = spread.UseSort = spread.UseFrozen = spread.UseClipboardCopy = use;
+                }
                 var form = Show(spread);
                 spread.Press(button, row, column);
 
