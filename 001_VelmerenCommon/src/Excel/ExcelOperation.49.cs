@@ -52,7 +52,7 @@ namespace Velmeren.Common.Excel
         }
         public List<ExcelCell> FindAllValue(Object what, XlFindLookIn findLookIn, XlLookAt lookAt, bool matchCase, bool matchByte, bool searchFormat)
         {
-            return FindAll(what, XlFindLookIn.xlFormulas, lookAt, matchCase, matchByte, searchFormat);
+            return FindAll(what, findLookIn, lookAt, matchCase, matchByte, searchFormat);
         }
     }
     #endregion

@@ -43,10 +43,10 @@ namespace Velmeren.Common.Excel
                 }
                 else
                 {
-                    // With more workbooks open, workbook 1 and its first sheet are selected before
-                    // the named one is closed, so the cached workbook and sheets come from one
-                    // that stays open.
-                    this.SelectWorkbook(1);
+                    // With more workbooks open, workbook 1 (2 when 1 is the one closed) and its
+                    // first sheet are selected before the named one is closed, so the cached
+                    // workbook and sheets come from one that stays open.
+                    this.SelectWorkbook(this.ActiveWorkbookIndex == 1 ? 2 : 1);
                     this.SelectSheet(1);
                 }
             }

@@ -54,6 +54,18 @@ namespace Velmeren.Tests.Excel
         }
 
         [Fact]
+        public void ClosingTheActiveFirstWorkbookLeavesTheOtherOneActive()
+        {
+            using (var excel = ExcelFiles.Open())
+            {
+                string added = excel.AddWorkbook();
+                excel.SelectWorkbook(1);
+                excel.WorkBookClose("out.xlsx");
+                Assert.Equal(new object[] { 1, added, 1 }, new object[] { excel.GetWorkbookCount(), excel.ActiveWorkbookName, excel.ActiveWorkbookIndex });
+            }
+        }
+
+        [Fact]
         public void InsertingAndDeletingShiftTheCellsBeyond()
         {
             var grid = new object[,] { { 11, 12, 13 }, { 21, 22, 23 }, { 31, 32, 33 } };
@@ -103,6 +115,16 @@ namespace Velmeren.Tests.Excel
                 Assert.Equal(2, excel.FindAll("x", XlFindLookIn.xlValues, XlLookAt.xlWhole, true, false, false).Count);
                 Assert.Equal(4, excel.FindAllValue("x", XlLookAt.xlPart).Count);
                 Assert.Empty(excel.FindAllValue("none"));
+            }
+        }
+
+        [Fact]
+        public void FindAllValueLooksWhereItIsTold()
+        {
+            using (var excel = ExcelFiles.Open())
+            {
+                excel.SetFormula("B2", "=1+1");
+                Assert.Equal(new[] { "2,2" }, excel.FindAllValue("2", XlFindLookIn.xlValues, XlLookAt.xlWhole, false, false, false).Select(c => c.Row + "," + c.Column));
             }
         }
 
