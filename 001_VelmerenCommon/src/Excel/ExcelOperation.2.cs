@@ -129,12 +129,16 @@ namespace Velmeren.Common.Excel
         /// </summary>
         public virtual void Open()
         {
-            // The template is always copied before opening, so the workbook edited is the copy at
+            // The template is copied before opening, so the workbook edited is the copy at
             // outputPath and the template stays untouched; an existing file at outputPath is
-            // handled by CopyFile.
+            // handled by CopyFile. When template and output are the same file, it is opened in
+            // place and nothing is copied.
             if (!string.IsNullOrEmpty(this.outputPath))
             {
-                this.CopyFile(this.templatePath, this.outputPath);
+                if (!this.IsSameTemplateAndOutput)
+                {
+                    this.CopyFile(this.templatePath, this.outputPath);
+                }
                 this.Open(this.outputPath);
             }
             else

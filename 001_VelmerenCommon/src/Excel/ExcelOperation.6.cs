@@ -63,6 +63,10 @@ namespace Velmeren.Common.Excel
         /// <returns></returns>
         public string AddWorkbook(XlWBATemplate xlWBATemplate = XlWBATemplate.xlWBATWorksheet)
         {
+            // Starts Excel when no Workbooks collection exists yet.
+            if (excelWorkbooks == null)
+                Run();
+
             string str = excelWorkbooks.Add(xlWBATemplate).Name;
             setWorkBook();
             return str;

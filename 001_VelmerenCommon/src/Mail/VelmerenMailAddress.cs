@@ -83,8 +83,9 @@ namespace Velmeren.Common.Mail
             }
             else
             {
-                // The display name is URL-encoded as Shift-JIS bytes, the same way as in ToString.
-                mailAddress = new MailAddress(Address, HttpUtility.UrlEncode(Name, Encoding.GetEncoding("Shift-JIS")));
+                // The display name is taken as it is and encoded as ISO-2022-JP, like the rest of the
+                // mail; URL encoding belongs to the mailto: URL built by ToString.
+                mailAddress = new MailAddress(Address, Name, Encoding.GetEncoding("iso-2022-jp"));
             }
 
             return mailAddress;

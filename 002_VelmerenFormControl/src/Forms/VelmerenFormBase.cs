@@ -389,10 +389,15 @@ namespace Velmeren.FormControl.Forms
                         {
                             string fileName = getPerpetuationSettingsFileName(ctl);
 
+                            // A control with no settings file yet is passed over, and the walk
+                            // goes on with the remaining controls.
+                            if (!File.Exists(fileName))
+                            {
+                                continue;
+                            }
+
                             DataContractSerializer serializer = new DataContractSerializer(perpetuationCtl.PerpetuationSettingsType);
 
-                            // A missing file throws; that ends the whole walk, and the remaining
-                            // controls are left unrestored.
                             using (XmlReader reader = XmlReader.Create(fileName))
                             {
                                 PerpetuationSettings settings = (PerpetuationSettings)serializer.ReadObject(reader);
@@ -631,9 +636,8 @@ namespace Velmeren.FormControl.Forms
                 {
                     e.Cancel = true;
                 }
-
                 // 自動生成されたフォームの削除
-                if (!this.DisposedCreatedForms())
+                else if (!this.DisposedCreatedForms())
                 {
                     e.Cancel = true;
                 }

@@ -545,6 +545,7 @@ namespace Velmeren.FormControl.Spread
             this.UseSort = true;
             this.UseFrozen = true;
             this.UseClipboardCopy = true;
+            this.UsePreviewKeyDown = true;
 
             // Subscribing here makes sheets added after construction, including designer-added
             // ones, pass through sheetChanged.

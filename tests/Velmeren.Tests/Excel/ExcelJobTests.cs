@@ -30,9 +30,9 @@ namespace Velmeren.Tests.Excel
             }
             using (var package = ExcelFiles.Read(output)) Assert.Equal("hello", package.Workbook.Worksheets["Data"].Cells["B2"].Value);
             using (var package = ExcelFiles.Read(template)) Assert.Null(package.Workbook.Worksheets["Data"].Cells["B2"].Value);
-            using (var excel = new ExcelOperation())
+            using (var excel = new ExcelOperation(copy))
             {
-                excel.Open(copy);
+                excel.Open();
                 Assert.Equal("hello", excel.GetValue("B2"));
             }
         }
@@ -65,6 +65,11 @@ namespace Velmeren.Tests.Excel
         public void E3_WorkbooksAreAddedSelectedCopiedBetweenProtectedAndClosed()
         {
             string saved;
+            using (var excel = new ExcelOperation())
+            {
+                excel.AddWorkbook();
+                Assert.Equal(1, excel.GetWorkbookCount());
+            }
             using (var excel = ExcelFiles.Open())
             {
                 string added = excel.AddWorkbook();

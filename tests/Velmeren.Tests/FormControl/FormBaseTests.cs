@@ -66,7 +66,7 @@ namespace Velmeren.Tests.FormControl
                 var child = form.OpenChild();
                 form.Close();
                 Assert.Equal(closes, form.IsDisposed);
-                Assert.True(child.IsDisposed);
+                Assert.Equal(closes, child.IsDisposed);
                 form.Editing = false;
                 form.Close();
             });
@@ -84,7 +84,14 @@ namespace Velmeren.Tests.FormControl
                 first.Close();
                 Assert.True(File.Exists(GridForm.SettingsFile));
 
+                // A grid with no settings file yet, walked first, leaves the other grid restored.
                 var second = new GridForm(true, "v1");
+                var added = TestSpread.Create();
+                added.Name = "added";
+                added.Perpetuation = true;
+                added.PerpetuationSerialId = "v1";
+                second.Controls.Add(added);
+                second.Controls.SetChildIndex(added, 0);
                 Assert.Equal("B2", second.Grid.ActiveSheet.GetText(0, (int)Col.Code));
                 second.Show();
                 Assert.Equal("A1", second.Grid.ActiveSheet.GetText(0, (int)Col.Code));
@@ -92,6 +99,7 @@ namespace Velmeren.Tests.FormControl
                 second.Close();
             });
             File.Delete(GridForm.SettingsFile);
+            File.Delete(GridForm.SettingsFile.Replace(".grid.", ".added."));
         }
 
         [Theory]

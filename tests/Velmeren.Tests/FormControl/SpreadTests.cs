@@ -130,7 +130,6 @@ namespace Velmeren.Tests.FormControl
                 spread.Clear();
                 Assert.Equal(0, sheet.RowCount);
                 Assert.False(spread.CanSelect);
-                spread.UsePreviewKeyDown = true;
                 form.ActiveControl = spread;
                 spread.PressKey(Keys.Tab);
                 Assert.Same(next, form.ActiveControl);

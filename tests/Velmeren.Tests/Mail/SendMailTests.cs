@@ -97,7 +97,7 @@ namespace Velmeren.Tests.Mail
             File.WriteAllText(file, "id,name\n1,abc\n");
             Task<Received> server = ReceiveOneMail();
 
-            bool sent = VelmerenMailClient.SendMail(VelmerenMailClient.DefaultServer, new VelmerenMailAddress("from@example.com"),
+            bool sent = VelmerenMailClient.SendMail(VelmerenMailClient.DefaultServer, new VelmerenMailAddress("営業部", "from@example.com"),
                 new[] { new VelmerenMailAddress("to1@example.com"), new VelmerenMailAddress("to2@example.com") },
                 new[] { new VelmerenMailAddress("cc@example.com") }, new[] { new VelmerenMailAddress("bcc@example.com") },
                 "月次報告", "本文です。\r\nよろしく。", new[] { file });
@@ -108,7 +108,8 @@ namespace Velmeren.Tests.Mail
             Assert.Equal("<from@example.com>", mail.MailFrom);
             Assert.Equal(new[] { "<to1@example.com>", "<to2@example.com>", "<cc@example.com>", "<bcc@example.com>" }, mail.RcptTo);
             string[] headers = mail.Data.Substring(0, mail.Data.IndexOf("\n\n")).Split('\n');
-            Assert.Contains("From: from@example.com", headers);
+            // Mono writes the sender's name 営業部 as an RFC 2047 word in UTF-8.
+            Assert.Contains("From: \"=?utf-8?Q?=E5=96=B6=E6=A5=AD=E9=83=A8?=\" <from@example.com>", headers);
             Assert.Contains("To: to1@example.com, to2@example.com", headers);
             Assert.Contains("Cc: cc@example.com", headers);
             Assert.DoesNotContain(headers, h => h.StartsWith("Bcc:"));
