@@ -98,9 +98,9 @@ namespace ExcelStandIn
             ? List.First(b => string.Equals(b.Name, name, StringComparison.OrdinalIgnoreCase))
             : List[Convert.ToInt32(index) - 1];
 
-        /// <summary>Opens a file; the fourth optional argument is its password.</summary>
+        /// <summary>Opens a file; the fourth optional argument is its password, none when empty.</summary>
         public Workbook Open(string fileName, params object[] args) =>
-            Take(new Workbook(app, Path.GetFullPath(fileName), args.Length > 3 ? args[3] as string : null, false));
+            Take(new Workbook(app, Path.GetFullPath(fileName), args.Length > 3 && args[3] is string text && text != "" ? text : null, false));
 
         /// <summary>Adds a new book, or with a path an unsaved book made from that file.</summary>
         public Workbook Add(object template = null) =>
@@ -230,8 +230,9 @@ namespace ExcelStandIn
         {
             Package.Workbook.View.ActiveTab = Active.Index - 1;
             Package.Workbook.Calculate();
-            if (password == null) Package.SaveAs(new FileInfo(path));
-            else Package.SaveAs(new FileInfo(path), password);
+            // EPPlus keeps an earlier save's encryption unless the password is set each time.
+            Package.Encryption.Password = password;
+            Package.SaveAs(new FileInfo(path));
         }
     }
 

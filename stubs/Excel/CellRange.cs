@@ -69,7 +69,15 @@ namespace ExcelStandIn
         public string Text => Fresh(R1, C1).Text;
         public string Formula { get => GetFormula(false); set => SetFormula(value, false); }
         public string FormulaR1C1 { get => GetFormula(true); set => SetFormula(value, true); }
-        public string NumberFormatLocal { set => X.Style.Numberformat.Format = value; }
+        /// <summary>Whole columns one at a time: EPPlus restyles only the first column's cells of several.</summary>
+        public string NumberFormatLocal
+        {
+            set
+            {
+                if (WholeColumns) for (int c = C1; c <= C2; c++) new CellRange(Sheet, R1, c, R2, c).X.Style.Numberformat.Format = value;
+                else X.Style.Numberformat.Format = value;
+            }
+        }
         public Font Font => new Font(X.Style.Font);
         public Interior Interior => new Interior(X.Style.Fill);
         public Indexer Borders => new Indexer(index => new Border(this, Convert.ToInt32(index)));
@@ -278,7 +286,10 @@ namespace ExcelStandIn
             return sum;
         }
 
-        private CellRange Cell(int r, int c) => new CellRange(Sheet, r, c, r, c);
+        /// <summary>A cell off the sheet raises what Excel raises.</summary>
+        private CellRange Cell(int r, int c) => r < 1 || c < 1 || r > MaxRow || c > MaxColumn
+            ? throw new COMException("Exception from HRESULT: 0x800A03EC", unchecked((int)0x800A03EC))
+            : new CellRange(Sheet, r, c, r, c);
 
         private int[] Corners(object corner)
         {
@@ -399,28 +410,38 @@ namespace ExcelStandIn
         private readonly ExcelFill fill;
         internal Interior(ExcelFill fill) { this.fill = fill; }
 
+        /// <summary>
+        /// The cell colour is the file's fgColor in a solid fill and its bgColor in a patterned one, where fgColor is the
+        /// pattern colour. EPPlus calls fgColor BackgroundColor and bgColor PatternColor.
+        /// </summary>
+        private bool Solid => fill.PatternType == ExcelFillStyle.Solid;
+        private ExcelColor CellColor => Solid ? fill.BackgroundColor : fill.PatternColor;
+        private ExcelColor PatternSlot => Solid ? fill.PatternColor : fill.BackgroundColor;
+
         /// <summary>The OLE colour; white when the cell has no fill.</summary>
         public object Color
         {
-            get => string.IsNullOrEmpty(fill.BackgroundColor.Rgb) ? 0xFFFFFF : ColorTranslator.ToOle(System.Drawing.Color.FromArgb(int.Parse(fill.BackgroundColor.Rgb, NumberStyles.HexNumber)));
+            get => string.IsNullOrEmpty(CellColor.Rgb) ? 0xFFFFFF : ColorTranslator.ToOle(System.Drawing.Color.FromArgb(int.Parse(CellColor.Rgb, NumberStyles.HexNumber)));
             set
             {
                 if (fill.PatternType == ExcelFillStyle.None) fill.PatternType = ExcelFillStyle.Solid;
-                fill.BackgroundColor.SetColor(ColorTranslator.FromOle(Convert.ToInt32(value)));
+                CellColor.SetColor(ColorTranslator.FromOle(Convert.ToInt32(value)));
             }
         }
 
-        /// <summary>An unknown pattern (such as xlPatternAutomatic) is solid.</summary>
+        /// <summary>An unknown pattern (such as xlPatternAutomatic) is solid. The cell colour stays.</summary>
         public object Pattern
         {
             set
             {
                 int i = Array.IndexOf(Patterns, Convert.ToInt32(value));
+                string rgb = CellColor.Rgb;
                 fill.PatternType = (ExcelFillStyle)(i < 0 ? 1 : i);
+                if (!string.IsNullOrEmpty(rgb)) CellColor.SetColor(System.Drawing.Color.FromArgb(int.Parse(rgb, NumberStyles.HexNumber)));
             }
         }
 
-        public object PatternColor { set => fill.PatternColor.SetColor(ColorTranslator.FromOle(Convert.ToInt32(value))); }
+        public object PatternColor { set => PatternSlot.SetColor(ColorTranslator.FromOle(Convert.ToInt32(value))); }
 
         /// <summary>A colour index 1-56, or xlColorIndexAutomatic (system foreground) / xlColorIndexNone (background).</summary>
         public object PatternColorIndex
@@ -428,7 +449,7 @@ namespace ExcelStandIn
             set
             {
                 int index = Convert.ToInt32(value);
-                fill.PatternColor.Indexed = index > 0 ? index + 7 : index == -4105 ? 64 : 65;
+                PatternSlot.Indexed = index > 0 ? index + 7 : index == -4105 ? 64 : 65;
             }
         }
     }

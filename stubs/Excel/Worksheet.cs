@@ -110,8 +110,9 @@ namespace ExcelStandIn
         public void Unprotect(object password = null)
         {
             Application.CheckPassword(this.password, password);
-            Ws.Protection.IsProtected = false;
+            // SetPassword turns protection on, so it comes first.
             Ws.Protection.SetPassword("");
+            Ws.Protection.IsProtected = false;
             this.password = null;
         }
 

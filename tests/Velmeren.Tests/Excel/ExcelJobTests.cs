@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using OfficeOpenXml;
 using OfficeOpenXml.Drawing;
 using OfficeOpenXml.Style;
@@ -115,6 +116,9 @@ namespace Velmeren.Tests.Excel
                 Assert.Equal("One", excel.GetValue("A1"));
                 excel.DeleteSheet("Two");
                 excel.ProtectSheet("pw");
+                excel.SelectSheet("First");
+                excel.ProtectSheet("pw");
+                excel.UnProtectSheet("pw");
                 excel.SetSheetVisible("Three", false);
                 Assert.Equal(3, excel.GetSheetsCount());
                 excel.Save();
@@ -125,6 +129,7 @@ namespace Velmeren.Tests.Excel
                 var sheets = package.Workbook.Worksheets;
                 Assert.Equal(new[] { "First", "Three", "Copy" }, sheets.Select(s => s.Name));
                 Assert.True(sheets["Copy"].Protection.IsProtected);
+                Assert.False(sheets["First"].Protection.IsProtected);
                 Assert.Equal(eWorkSheetHidden.Hidden, sheets["Three"].Hidden);
             }
         }
@@ -166,7 +171,11 @@ namespace Velmeren.Tests.Excel
                 excel.SetInteriorColor(2, 2, Color.Yellow);
                 Assert.Equal(Color.Yellow.ToArgb(), excel.GetInteriorColor(2, 2).ToArgb());
                 excel.SetInteriorPattern(5, 1, XlPattern.xlPatternGray50, Color.Blue);
+                excel.SetInteriorPattern(2, 2, XlPattern.xlPatternGray50, Color.Blue);
                 excel.SetColumnNumberFormatLocal(4, "#,##0");
+                excel.SetValue(3, 6, 3);
+                excel.SetColumnNumberFormatLocal(5, 6, "0.0");
+                Assert.Equal("3.0", excel.GetText(3, 6));
                 excel.SetBorder("A6", "C7", XlBordersIndex.xlEdgeBottom, XlLineStyle.xlContinuous, XlBorderWeight.Thick);
                 excel.SetBorderAround(1, 1, 2, 2, XlLineStyle.xlDash, XlBorderWeight.Medium);
                 excel.Merge(8, 1, 2, 3);
@@ -182,6 +191,9 @@ namespace Velmeren.Tests.Excel
                 Assert.True(cells["C3"].Style.Font.Italic);
                 Assert.Equal("FFFF0000", cells["D4"].Style.Font.Color.Rgb);
                 Assert.Equal(ExcelFillStyle.MediumGray, cells["A5"].Style.Fill.PatternType);
+                // In a patterned fill fgColor (EPPlus's BackgroundColor) is the pattern colour, bgColor the cell colour.
+                Assert.Equal("FF0000FF", cells["A5"].Style.Fill.BackgroundColor.Rgb);
+                Assert.Equal(new[] { "FF0000FF", "FFFFFF00" }, new[] { cells["B2"].Style.Fill.BackgroundColor.Rgb, cells["B2"].Style.Fill.PatternColor.Rgb });
                 Assert.Equal("#,##0", cells["D9"].Style.Numberformat.Format);
                 Assert.Equal(ExcelBorderStyle.Thick, cells["B7"].Style.Border.Bottom.Style);
                 Assert.Equal(ExcelBorderStyle.MediumDashed, cells["B1"].Style.Border.Right.Style);
@@ -234,6 +246,7 @@ namespace Velmeren.Tests.Excel
                 Assert.Equal(new object[] { 3, 2, "42", 42.0 }, new object[] { cell.Row, cell.Column, cell.Text, cell.Value });
                 excel.SetActivateCell(6, 4, 5, 3);
                 Assert.Equal(new[] { 5, 3 }, new[] { excel.GetActivateCell().Row, excel.GetActivateCell().Column });
+                Assert.Throws<COMException>(() => excel.SetActivateCell(0, 1));
             }
         }
 

@@ -50,6 +50,14 @@ namespace Velmeren.Tests.Excel
                 Assert.Equal(date.ToOADate(), excel.GetValue2("E2"));
                 Assert.Equal("2024/1/31", excel.GetText(2, 5));
                 Assert.Equal("=B2+C2", excel.GetLastCell().Formula);
+                // An empty password saves, and opens, a file with no open password.
+                excel.SaveAs(path, XlFileFormat.xlOpenXMLWorkbook, "");
+            }
+            using (var package = ExcelFiles.Read(path)) Assert.Equal("text", package.Workbook.Worksheets["Data"].Cells["A2"].Value);
+            using (var excel = new ExcelOperation())
+            {
+                excel.Open(path, XlUpdateLinks.xlNotUpdate, "false", XlFormat.xlComma, "", "", false, XlPlatform.xlWindows, ",", false, false, null, false, XlCorruptLoad.xlNormalLoad);
+                Assert.Equal("text", excel.GetValue("A2"));
             }
         }
 
