@@ -49,6 +49,9 @@ namespace ExcelStandIn
         internal void Log(string name, IEnumerable<object> args) =>
             Calls.Add(name + "(" + string.Join(",", args.Select(a => a is Missing ? "" : Convert.ToString(a, CultureInfo.InvariantCulture))) + ")");
 
+        /// <summary>The password among a call's optional arguments; an empty one is none, as in Excel.</summary>
+        internal static string Password(object[] args, int index) => args.Length > index && args[index] is string text && text != "" ? text : null;
+
         /// <summary>Throws as Excel does when a protection password does not match.</summary>
         internal static void CheckPassword(string expected, object given)
         {
@@ -100,7 +103,7 @@ namespace ExcelStandIn
 
         /// <summary>Opens a file; the fourth optional argument is its password, none when empty.</summary>
         public Workbook Open(string fileName, params object[] args) =>
-            Take(new Workbook(app, Path.GetFullPath(fileName), args.Length > 3 && args[3] is string text && text != "" ? text : null, false));
+            Take(new Workbook(app, Path.GetFullPath(fileName), Application.Password(args, 3), false));
 
         /// <summary>Adds a new book, or with a path an unsaved book made from that file.</summary>
         public Workbook Add(object template = null) =>
@@ -192,7 +195,7 @@ namespace ExcelStandIn
         public void SaveAs(string fileName, params object[] args)
         {
             string path = Path.GetFullPath(Path.HasExtension(fileName) ? fileName : fileName + ".xlsx");
-            password = args.Length > 1 && args[1] is string text && text != "" ? text : null;
+            password = Application.Password(args, 1);
             Write(path);
             FullName = path;
             Name = Path.GetFileName(path);

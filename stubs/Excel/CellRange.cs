@@ -417,11 +417,12 @@ namespace ExcelStandIn
         private bool Solid => fill.PatternType == ExcelFillStyle.Solid;
         private ExcelColor CellColor => Solid ? fill.BackgroundColor : fill.PatternColor;
         private ExcelColor PatternSlot => Solid ? fill.PatternColor : fill.BackgroundColor;
+        private System.Drawing.Color? CellRgb => string.IsNullOrEmpty(CellColor.Rgb) ? (System.Drawing.Color?)null : System.Drawing.Color.FromArgb(int.Parse(CellColor.Rgb, NumberStyles.HexNumber));
 
         /// <summary>The OLE colour; white when the cell has no fill.</summary>
         public object Color
         {
-            get => string.IsNullOrEmpty(CellColor.Rgb) ? 0xFFFFFF : ColorTranslator.ToOle(System.Drawing.Color.FromArgb(int.Parse(CellColor.Rgb, NumberStyles.HexNumber)));
+            get => CellRgb is System.Drawing.Color rgb ? ColorTranslator.ToOle(rgb) : 0xFFFFFF;
             set
             {
                 if (fill.PatternType == ExcelFillStyle.None) fill.PatternType = ExcelFillStyle.Solid;
@@ -435,9 +436,9 @@ namespace ExcelStandIn
             set
             {
                 int i = Array.IndexOf(Patterns, Convert.ToInt32(value));
-                string rgb = CellColor.Rgb;
+                var rgb = CellRgb;
                 fill.PatternType = (ExcelFillStyle)(i < 0 ? 1 : i);
-                if (!string.IsNullOrEmpty(rgb)) CellColor.SetColor(System.Drawing.Color.FromArgb(int.Parse(rgb, NumberStyles.HexNumber)));
+                if (rgb != null) CellColor.SetColor(rgb.Value);
             }
         }
 
