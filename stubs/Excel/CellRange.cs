@@ -81,7 +81,12 @@ namespace ExcelStandIn
         public Font Font => new Font(X.Style.Font);
         public Interior Interior => new Interior(X.Style.Fill);
         public Indexer Borders => new Indexer(index => new Border(this, Convert.ToInt32(index)));
-        public Border BorderAround => new Border(this, -1);
+        /// <summary>Draws the four outer edges in the given line style and weight.</summary>
+        public object BorderAround(object lineStyle, object weight)
+        {
+            new Border(this, -1) { Weight = weight, LineStyle = lineStyle };
+            return true;
+        }
         public object HorizontalAlignment { set => X.Style.HorizontalAlignment = (ExcelHorizontalAlignment)Array.IndexOf(HAligns, Convert.ToInt32(value)); }
         public object VerticalAlignment { set => X.Style.VerticalAlignment = (ExcelVerticalAlignment)Array.IndexOf(VAligns, Convert.ToInt32(value)); }
         public int IndentLevel { set => X.Style.Indent = value; }

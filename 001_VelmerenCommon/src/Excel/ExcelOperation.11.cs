@@ -20,7 +20,7 @@ namespace Velmeren.Common.Excel
             // process alive.
             using (ComStack refStack = new ComStack())
             {
-                object[,] refValues = refStack.Add(excelSheet.Range[cell, refStack.Add(refStack.Add(excelSheet.Cells).SpecialCells[XlCellType.LastCell])]).Value;
+                object refValues = refStack.Add(excelSheet.Range[cell, refStack.Add(refStack.Add(excelSheet.Cells).SpecialCells[XlCellType.LastCell])]).Value;
                 // Value is null when the range holds nothing, so an empty 0x0 table is returned
                 // instead.
                 return refValues == null ? new object[0, 0] : convertValuesArray(refValues);
@@ -39,7 +39,7 @@ namespace Velmeren.Common.Excel
                 dynamic refCells = refStack.Add(excelSheet.Cells);
                 // The range runs from the given cell to the sheet's last used cell, both taken
                 // from the same Cells object.
-                object[,] refValues = refStack.Add(excelSheet.Range[refStack.Add(refCells[row, column]), refStack.Add(refCells.SpecialCells[XlCellType.LastCell])]).Value;
+                object refValues = refStack.Add(excelSheet.Range[refStack.Add(refCells[row, column]), refStack.Add(refCells.SpecialCells[XlCellType.LastCell])]).Value;
                 return refValues == null ? new object[0, 0] : convertValuesArray(refValues);
             }
         }

@@ -18,7 +18,7 @@ namespace Velmeren.Common.Excel
             // the using block ends, including on exceptions.
             using (ComStack c = new ComStack())
             {
-                object[,] obj = c.Add(excelSheet.Range[cell1, cell2]).Value;
+                object obj = c.Add(excelSheet.Range[cell1, cell2]).Value;
 
                 // A null Value yields an empty 0x0 table instead of null.
                 return obj == null ? new object[0, 0] : convertValuesArray(obj);
@@ -40,7 +40,7 @@ namespace Velmeren.Common.Excel
 
                 // Each corner cell is also registered so it is released; passing the two corners
                 // to Range selects the block between them.
-                object[,] obj = c.Add(excelSheet.Range[c.Add(range[row1, column1]), c.Add(range[row2, column2])]).Value;
+                object obj = c.Add(excelSheet.Range[c.Add(range[row1, column1]), c.Add(range[row2, column2])]).Value;
 
                 // A null Value yields an empty 0x0 table instead of null.
                 return obj == null ? new object[0, 0] : convertValuesArray(obj);

@@ -14,7 +14,7 @@ namespace Velmeren.Common.Excel
 				// The block runs from the given cell to the sheet's last used cell; every COM
 				// object, including the intermediate Cells and LastCell ranges, goes on the stack
 				// so disposing it releases them.
-				var values = (object[,])stack.Add(excelSheet.Range[cell, stack.Add(stack.Add(excelSheet.Cells).SpecialCells[XlCellType.LastCell])]).Value2;
+				object values = stack.Add(excelSheet.Range[cell, stack.Add(stack.Add(excelSheet.Cells).SpecialCells[XlCellType.LastCell])]).Value2;
 				// A null Value2 becomes an empty grid.
 				return values == null ? new object[0, 0] : convertValuesArray(values);
 			}
@@ -26,7 +26,7 @@ namespace Velmeren.Common.Excel
 			{
 				var range = stack.Add(excelSheet.Cells);
 				// Corners are fetched as separate cell objects so each can be released.
-				var values = (object[,])stack.Add(excelSheet.Range[
+				object values = stack.Add(excelSheet.Range[
                     stack.Add(range[row, column]),
                     stack.Add(range.SpecialCells[XlCellType.LastCell])
 				]).Value2;

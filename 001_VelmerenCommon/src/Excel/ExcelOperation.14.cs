@@ -12,7 +12,7 @@ namespace Velmeren.Common.Excel
                 // Each COM object from the chain is pushed onto the stack so disposing it at the
                 // end of the using block releases the range, rather than leaving a hidden
                 // reference that keeps the spreadsheet process alive.
-                object[,] values = c.Add(excelSheet.Range[cell1, cell2]).Value2;
+                object values = c.Add(excelSheet.Range[cell1, cell2]).Value2;
                 // An empty range yields null, returned here as a zero-sized array instead.
                 return values == null ? new object[0,0] : convertValuesArray(values);
             }
@@ -27,7 +27,7 @@ namespace Velmeren.Common.Excel
                 dynamic cells = c.Add(excelSheet.Cells);
                 dynamic cell1 = c.Add(cells[row1, column1]);
                 dynamic cell2 = c.Add(cells[row2, column2]);
-                object[,] values = c.Add(excelSheet.Range[cell1, cell2]).Value2;
+                object values = c.Add(excelSheet.Range[cell1, cell2]).Value2;
                 return values == null ? new object[0,0] : convertValuesArray(values);
             }
         }

@@ -64,15 +64,13 @@ namespace Velmeren.Common.Excel
         {
             using (ComStack _comStack = new ComStack())
             {
-                var cells = excelSheet.Cells;
-                // The range is added to the stack only after the write, so if the assignment
-                // throws, the range and Cells are never added to the stack.
-                var range = cells.Range[cell1, cell2];
+                var cells = _comStack.Add(excelSheet.Cells);
+                // Cells and the range are on the stack before the write, so they are released
+                // even if the assignment throws.
+                var range = _comStack.Add(cells.Range[cell1, cell2]);
                 // One value assigned to a multi-cell range fills every cell with it; an array
                 // fills cells by position.
                 range.Value = value;
-                _comStack.Add(range);
-                _comStack.Add(cells);
             }
         }
 
@@ -164,7 +162,7 @@ namespace Velmeren.Common.Excel
         /// <param name="data">2次元データ</param>
         public void SetValues(int row, int column, DataTable data)
         {
-            // An empty table gives a zero-sized array and is still passed on to be written.
+            // An empty table gives a zero-sized array, for which nothing is written.
             object[,] arrayValues = new object[data.Rows.Count, data.Columns.Count];
             int rowIndex = 0;
             foreach (DataRow rowData in data.Rows)

@@ -6,6 +6,12 @@ namespace Velmeren.Common.Excel
     {
         public void SetValues(int row, int column, object[,] data)
         {
+            // Empty data has no cells to write; its range would end above or left of its start.
+            if (data.Length == 0)
+            {
+                return;
+            }
+
             // Every COM object fetched goes onto the stack so disposal releases them.
             using (ComStack c = new ComStack())
             {

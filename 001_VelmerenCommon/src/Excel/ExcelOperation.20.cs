@@ -22,11 +22,14 @@ namespace Velmeren.Common.Excel
                 excelFont.Size = font.Size;
                 excelFont.Bold = font.Bold;
                 excelFont.Italic = font.Italic;
-                // Underline is only ever set, never cleared, so a cell that is already underlined
-                // stays underlined when a non-underlined font is applied.
+                // A font without underline clears an underline the cell already has.
                 if (font.Underline)
                 {
                     excelFont.Underline = XlUnderlineStyle.Single;
+                }
+                else
+                {
+                    excelFont.Underline = XlUnderlineStyle.None;
                 }
             }
         }

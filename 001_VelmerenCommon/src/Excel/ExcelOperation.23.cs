@@ -12,7 +12,8 @@ namespace Velmeren.Common.Excel
                 // Columns column1 through column2 are spanned as one range, so all columns between
                 // them are included whatever order the two numbers come in. Each COM object is
                 // pushed onto comBook so it is released when the using block ends.
-                comBook.Add(excelSheet.Range[comBook.Add(excelSheet.Columns[column1]), comBook.Add(excelSheet.Columns[column2])]).NumberFormatLocal = numberFormat;
+                dynamic columns = comBook.Add(excelSheet.Columns);
+                comBook.Add(excelSheet.Range[comBook.Add(columns[column1]), comBook.Add(columns[column2])]).NumberFormatLocal = numberFormat;
             }
         }
 
@@ -26,7 +27,7 @@ namespace Velmeren.Common.Excel
         {
             using (ComStack comBook = new ComStack())
             {
-                comBook.Add(excelSheet.Rows[getRangeString(row1, row2)]).NumberFormatLocal = numberFormat;
+                comBook.Add(comBook.Add(excelSheet.Rows)[getRangeString(row1, row2)]).NumberFormatLocal = numberFormat;
             }
         }
 

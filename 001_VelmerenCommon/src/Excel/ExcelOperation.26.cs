@@ -39,11 +39,8 @@ namespace Velmeren.Common.Excel
                 // Get Range
                 dynamic range_ = c.Add(excelSheet.Range[cell1, cell2]);
 
-                dynamic border_ = c.Add(c.Add(range_.BorderAround));
-
-                border_.Weight = borderWeight;
-
-                border_.LineStyle = lineStyle;
+                // BorderAround is a method of the range that draws the border itself.
+                range_.BorderAround(lineStyle, borderWeight);
             }
         }
     }

@@ -19,9 +19,7 @@ namespace Velmeren.Common.Excel
                 // Excel cell indices start at 1. The two corner cells may be given in either
                 // order, since the range spans both.
                 dynamic cells = comStack.Add(((dynamic)excelSheet).Cells);
-                var borders = comStack.Add(comStack.Add(comStack.Add(((dynamic)excelSheet).Range[comStack.Add(cells[row1, column1]), comStack.Add(cells[row2, column2])]).BorderAround));
-                borders.Weight = borderWeight;
-                borders.LineStyle = lineStyle;
+                comStack.Add(((dynamic)excelSheet).Range[comStack.Add(cells[row1, column1]), comStack.Add(cells[row2, column2])]).BorderAround(lineStyle, borderWeight);
             }
         }
     }

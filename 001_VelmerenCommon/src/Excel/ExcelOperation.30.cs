@@ -23,7 +23,7 @@ namespace Velmeren.Common.Excel
                 dynamic cells = stack.Add(excelSheet.Cells);
                 // Excel builds the block between the two corner cells, whichever order they come
                 // in. Rows and columns are 1-based.
-                dynamic interior = stack.Add(stack.Add(excelSheet.Cells).Range[stack.Add(cells[row1, column1]), stack.Add(cells[row2, column2])]).Interior;
+                dynamic interior = stack.Add(stack.Add(stack.Add(excelSheet.Cells).Range[stack.Add(cells[row1, column1]), stack.Add(cells[row2, column2])]).Interior);
 
                 interior.Pattern = pattern;
                 interior.PatternColorIndex = colorIndex;

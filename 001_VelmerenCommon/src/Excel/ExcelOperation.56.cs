@@ -188,8 +188,15 @@ namespace Velmeren.Common.Excel
             }
         }
 
-        private object[,] convertValuesArray(object[,] values)
+        private object[,] convertValuesArray(object value)
         {
+            // A range of one cell gives its value itself, not an array: it becomes a 1x1 table.
+            object[,] values = value as object[,];
+            if (values == null)
+            {
+                return new object[,] { { value } };
+            }
+
             object[,] _values = new object[values.GetLength(0), values.GetLength(1)];
             // Excel returns cell value arrays with 1-based bounds, so copying from index 1 starts
             // at the first element and moves every element into a 0-based array of the same shape.

@@ -51,8 +51,9 @@ namespace Velmeren.Common.Excel
                 }
             }
             
-            ReleaseCom(excelWorkbooks[bookName]);
-            excelWorkbooks[bookName].Close();
+            dynamic workbook = excelWorkbooks[bookName];
+            workbook.Close();
+            ReleaseCom(workbook);
         }
         /// <summary>
         /// Worksheet Selected

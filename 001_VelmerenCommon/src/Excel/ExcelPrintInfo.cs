@@ -169,6 +169,7 @@ namespace Velmeren.Common.Excel
             PrintToFile = printToFile;
             Collate = collate;
             PrToFileName = prToFileName;
+            IgnorePrintAreas = Type.Missing;
         }
 
         /// <summary>

@@ -315,6 +315,9 @@ namespace Velmeren.Common.Mail
 
                 strRet = StringUtility.Replace(strRet, "%", "%25");
                 strRet = StringUtility.Replace(strRet, "\r\n", "%0d%0a");
+                strRet = StringUtility.Replace(strRet, "\n", "%0a");
+                strRet = StringUtility.Replace(strRet, "#", "%23");
+                strRet = StringUtility.Replace(strRet, " ", "%20");
                 strRet = StringUtility.Replace(strRet, "?", "%3f");
                 strRet = StringUtility.Replace(strRet, "&", "%26");
                 strRet = StringUtility.Replace(strRet, ",", "%2c");
@@ -376,7 +379,10 @@ namespace Velmeren.Common.Mail
             {
                 // A missing HKCR\mailto key returns null from OpenSubKey, and the resulting
                 // NullReferenceException is read as "not registered".
-                blRet = !string.IsNullOrWhiteSpace((string)Registry.ClassesRoot.OpenSubKey("mailto").GetValue(string.Empty));
+                using (RegistryKey key = Registry.ClassesRoot.OpenSubKey("mailto"))
+                {
+                    blRet = !string.IsNullOrWhiteSpace((string)key.GetValue(string.Empty));
+                }
             }
             catch (NullReferenceException)
             {

@@ -178,13 +178,15 @@ namespace Velmeren.Common.Message
                 else
                 {
                     // Any other ID falls back to a "MessageNotFound" resource text that is
-                    // formatted with the missing ID.
-                    return MessageBox.Show(owner: owner,
-                                           text: MessageResourceManager.GetMessage("MessageNotFound", new object[] { id }),
-                                           caption: Caption.Critical,
-                                           buttons: MessageBoxButtons.OK,
-                                           icon: MessageBoxIcon.Stop,
-                                           defaultButton: MessageBoxDefaultButton.Button1);
+                    // formatted with the missing ID. That box answers no question, so None is
+                    // returned and ShowQuestionMessage gives false.
+                    MessageBox.Show(owner: owner,
+                                    text: MessageResourceManager.GetMessage("MessageNotFound", new object[] { id }),
+                                    caption: Caption.Critical,
+                                    buttons: MessageBoxButtons.OK,
+                                    icon: MessageBoxIcon.Stop,
+                                    defaultButton: MessageBoxDefaultButton.Button1);
+                    return DialogResult.None;
                 }
             }
         }

@@ -17,9 +17,9 @@ namespace Velmeren.Common.Utility
         /// <returns></returns>
         public static string CombineSpecialCharacter(params string[] paths)
         {
-            // Null segments become "" because Path.Combine throws on null. A rooted later segment
-            // still discards the earlier ones. Expansion runs after combining.
-            return ConvertSpecialCharacter(Path.Combine(paths.Select(path => path ?? string.Empty).ToArray()));
+            // Each segment is expanded before combining (a null one becomes ""), so a segment that
+            // expands to a rooted folder discards the earlier ones.
+            return Path.Combine(paths.Select(path => ConvertSpecialCharacter(path)).ToArray());
         }
 
         /// <summary>

@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Velmeren.Common.Utility
 {
@@ -30,21 +32,20 @@ namespace Velmeren.Common.Utility
             ProcessStartInfo startInfo = new ProcessStartInfo(fileName);
             if (!ArrayUtility.IsNullOrEmpty(args))
             {
-                // The arguments are joined with single spaces and nothing is quoted, so an
-                // argument that contains spaces splits into several when the started program
-                // parses its command line.
-                startInfo.Arguments = string.Join(" ", args);
+                // Each argument is quoted as needed, so one that contains spaces reaches the
+                // started program as one argument.
+                startInfo.Arguments = string.Join(" ", args.Select(quoteArgument));
             }
-            // The Process returned by Process.Start is dropped without waiting or disposing, so
-            // the call returns immediately.
+            // The Process returned by Process.Start is disposed without waiting, so the call
+            // returns immediately.
             try
             {
-                Process.Start(startInfo);
+                Process.Start(startInfo)?.Dispose();
             }
             catch (Win32Exception) when (Environment.OSVersion.Platform == PlatformID.Unix)
             {
                 // Mono's shell start opens no document or URL (it never calls xdg-open): call it here
-                Process.Start("xdg-open", "\"" + fileName + "\"");
+                Process.Start("xdg-open", "\"" + fileName + "\"").Dispose();
             }
         }
 
@@ -69,14 +70,35 @@ namespace Velmeren.Common.Utility
             ProcessStartInfo startInfo = new ProcessStartInfo(fileName);
             if (!ArrayUtility.IsNullOrEmpty(args))
             {
-                startInfo.Arguments = string.Join(" ", args);
+                startInfo.Arguments = string.Join(" ", args.Select(quoteArgument));
             }
-            // Process.Start can return null when no new process is started, and then WaitForExit
-            // throws NullReferenceException.
-            Process proc = Process.Start(startInfo);
-            // This blocks the calling thread until the process ends, with no timeout.
-            proc.WaitForExit();
-            return proc.ExitCode;
+            using (Process proc = Process.Start(startInfo))
+            {
+                // Process.Start returns null when the file went to a program that is already
+                // running; no new process started, so there is nothing to wait for.
+                if (proc == null)
+                {
+                    return 0;
+                }
+                // This blocks the calling thread until the process ends, with no timeout.
+                proc.WaitForExit();
+                return proc.ExitCode;
+            }
+        }
+
+        /// <summary>
+        /// 引数が1つの引数として渡るように、必要なら引用符で囲む
+        /// </summary>
+        /// <param name="arg">引数</param>
+        /// <returns>コマンドラインに置く引数</returns>
+        private static string quoteArgument(string arg)
+        {
+            if (!string.IsNullOrEmpty(arg) && arg.IndexOfAny(new[] { ' ', '\t', '"' }) == -1)
+            {
+                return arg;
+            }
+            // Quotes are escaped, and backslashes before a quote or the closing quote doubled.
+            return "\"" + Regex.Replace(Regex.Replace(arg ?? string.Empty, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\"";
         }
     }
 }

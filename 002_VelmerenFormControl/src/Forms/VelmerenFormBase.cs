@@ -159,7 +159,7 @@ namespace Velmeren.FormControl.Forms
         /// <summary>
         /// コントロールの前景色を取得または設定します。
         /// </summary>
-        [DefaultValue(typeof(System.Drawing.Color), "Control")]
+        [DefaultValue(typeof(System.Drawing.Color), "ControlText")]
         [Description("コントロールの前景色を取得または設定します。")]
         [Category("VELMEREN Library West")]
         public new Color ForeColor
@@ -272,6 +272,8 @@ namespace Velmeren.FormControl.Forms
 
             if (handle)
             {
+                // Forms already closed and disposed leave the list, so it does not keep growing.
+                this.createdForms.RemoveAll(created => created.IsDisposed);
                 this.createdForms.Add(form);
             }
 
@@ -285,6 +287,8 @@ namespace Velmeren.FormControl.Forms
             
             if (handle)
             {
+                // Forms already closed and disposed leave the list, so it does not keep growing.
+                this.createdForms.RemoveAll(created => created.IsDisposed);
                 this.createdForms.Add(form);
             }
 

@@ -2110,6 +2110,7 @@ namespace Velmeren.FormControl.Spread
                 // Waits up to 10 seconds (10000 ms) for the opened program. Process.Start can
                 // return null when no new process is started, and then nothing waits.
                 tmpProcess.WaitForExit(10000);
+                tmpProcess.Dispose();
             }
         }
 
@@ -2572,12 +2573,15 @@ namespace Velmeren.FormControl.Spread
             // 並び替え情報読込
             this.sortInfoDictionary = tmpSettings.SortInfo;
 
-            // Each saved sheet name must exist in Sheets. Sort entries are reapplied over all rows
-            // of that sheet.
+            // Sort entries are reapplied over all rows of each saved sheet; a saved sheet name
+            // that no longer exists in Sheets is passed over.
             foreach (var kvp in this.sortInfoDictionary)
             {
                 var tmpSheet = this.Sheets[kvp.Key];
-                tmpSheet.SortRows(0, tmpSheet.RowCount, kvp.Value);
+                if (tmpSheet != null)
+                {
+                    tmpSheet.SortRows(0, tmpSheet.RowCount, kvp.Value);
+                }
             }
         }
 

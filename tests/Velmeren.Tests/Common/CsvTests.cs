@@ -96,16 +96,16 @@ namespace Velmeren.Tests.Common
         }
 
         [Theory]
-        [InlineData(false, false, "a,b\"c,\"d,e\",\"x\r\ny\",\"q\",")]
-        [InlineData(true, false, "\"a\",\"b\"\"c\",\"d,e\",\"x\r\ny\",\"q\",\"\"")]
-        [InlineData(false, true, "a,b\"c,\"d,e\",xy,\"q\",")]
-        [InlineData(true, true, "\"a\",\"b\"\"c\",\"d,e\",\"xy\",\"q\",\"\"")]
+        [InlineData(false, false, "a,b\"c,\"d,e\",\"x\r\ny\",\"q\",\"m\nn\",")]
+        [InlineData(true, false, "\"a\",\"b\"\"c\",\"d,e\",\"x\r\ny\",\"q\",\"m\nn\",\"\"")]
+        [InlineData(false, true, "a,b\"c,\"d,e\",xy,\"q\",\"m\nn\",")]
+        [InlineData(true, true, "\"a\",\"b\"\"c\",\"d,e\",\"xy\",\"q\",\"m\nn\",\"\"")]
         public void WriterSurroundsAndTrimsNewLines(bool surround, bool trimNewLine, string expected)
         {
             var text = new StringWriter();
             using (var writer = new CsvWriter(text, "\r\n", ",", surround, trimNewLine))
             {
-                writer.WriteLine(new[] { "a", "b\"c", "d,e", "x\r\ny", "\"q\"", null });
+                writer.WriteLine(new[] { "a", "b\"c", "d,e", "x\r\ny", "\"q\"", "m\nn", null });
                 Assert.Equal(expected + "\r\n", text.ToString());
             }
         }

@@ -33,10 +33,10 @@ namespace Velmeren.Tests.Common
         }
 
         [Fact]
-        public void CombineExpandsOnlyFirstPlaceholderAndSkipsNull()
+        public void CombineExpandsEachSegmentAndSkipsNull()
         {
-            string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-            Assert.Equal(Path.Combine(desktop, "a", "{$MyDocuments}"), PathUtility.CombineSpecialCharacter("{$Desktop}", null, "a", "{$MyDocuments}"));
+            string documents = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            Assert.Equal(Path.Combine(documents, "a"), PathUtility.CombineSpecialCharacter("/base", null, "{$MyDocuments}", "a"));
         }
     }
 
@@ -63,14 +63,14 @@ namespace Velmeren.Tests.Common
         [Fact]
         public void ProcessStartWaitForExitReturnsExitCode()
         {
-            Assert.Equal(3, ProcessUtility.ProcessStartWaitForExit("/bin/sh", new[] { "-c", "\"exit 3\"" }));
+            Assert.Equal(3, ProcessUtility.ProcessStartWaitForExit("/bin/sh", new[] { "-c", "exit 3" }));
         }
 
         [Fact]
         public void ProcessStartRunsWithoutWaiting()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
-            ProcessUtility.ProcessStart("/bin/sh", new[] { "-c", "\"echo started > " + file + "\"" });
+            ProcessUtility.ProcessStart("/bin/sh", new[] { "-c", "echo started > " + file });
             for (int i = 0; i < 100 && !File.Exists(file); i++)
             {
                 Thread.Sleep(50);

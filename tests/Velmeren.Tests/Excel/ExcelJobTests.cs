@@ -147,6 +147,8 @@ namespace Velmeren.Tests.Excel
                 Assert.Equal(5.0, excel.GetValue(3, 3));
                 Assert.Equal(new object[,] { { "Data", null, null }, { "a", 1.0, 2.0 }, { "b", 2.5, 5.0 } }, excel.GetValues(1, 1));
                 Assert.Equal(new object[,] { { 1.0 }, { 2.5 } }, excel.GetValues2("B2", "B3"));
+                Assert.Equal(new object[,] { { 2.5 } }, excel.GetValues2("B3", "B3"));
+                Assert.Equal(new object[,] { { 5.0 } }, excel.GetValues(3, 3));
                 var last = excel.GetLastCell();
                 Assert.Equal(new[] { 3, 3 }, new[] { last.Row, last.Column });
                 Assert.Equal("=B3*2", last.Formula);
@@ -178,6 +180,7 @@ namespace Velmeren.Tests.Excel
                 Assert.Equal("3.0", excel.GetText(3, 6));
                 excel.SetBorder("A6", "C7", XlBordersIndex.xlEdgeBottom, XlLineStyle.xlContinuous, XlBorderWeight.Thick);
                 excel.SetBorderAround(1, 1, 2, 2, XlLineStyle.xlDash, XlBorderWeight.Medium);
+                excel.SetBorderAround("E1", "F2", XlLineStyle.xlContinuous, XlBorderWeight.Thick);
                 excel.Merge(8, 1, 2, 3);
                 excel.SetAlign(8, 1, XlHAlign.Center, XlVAlign.Top);
                 excel.Save();
@@ -198,6 +201,7 @@ namespace Velmeren.Tests.Excel
                 Assert.Equal(ExcelBorderStyle.Thick, cells["B7"].Style.Border.Bottom.Style);
                 Assert.Equal(ExcelBorderStyle.MediumDashed, cells["B1"].Style.Border.Right.Style);
                 Assert.Equal(ExcelBorderStyle.MediumDashed, cells["A2"].Style.Border.Left.Style);
+                Assert.Equal(ExcelBorderStyle.Thick, cells["F2"].Style.Border.Bottom.Style);
                 Assert.Contains("A8:C9", package.Workbook.Worksheets["Data"].MergedCells);
                 Assert.Equal(ExcelHorizontalAlignment.Center, cells["A8"].Style.HorizontalAlignment);
                 Assert.Equal(ExcelVerticalAlignment.Top, cells["A8"].Style.VerticalAlignment);

@@ -189,6 +189,9 @@ namespace Velmeren.Tests.Excel
             {
                 excel.SetValues(2, 2, table);
                 Assert.Equal(new object[,] { { "pen", 3.0 }, { "ink", null } }, excel.GetValues(2, 2, 3, 3));
+                // An empty table writes nothing, also at row 1.
+                excel.SetValues(1, 2, table.Clone());
+                Assert.Equal(new object[,] { { null, null }, { "pen", 3.0 } }, excel.GetValues(1, 2, 2, 3));
             }
         }
 

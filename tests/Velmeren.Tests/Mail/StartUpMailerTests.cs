@@ -74,9 +74,9 @@ namespace Velmeren.Tests.Mail
             VelmerenMailClient.StartUpMailer(new VelmerenMailAddress("山田", "from@example.com"),
                 new[] { new VelmerenMailAddress("a@example.com"), new VelmerenMailAddress("b@example.com") },
                 new[] { new VelmerenMailAddress("c@example.com"), new VelmerenMailAddress("d@example.com") },
-                new[] { new VelmerenMailAddress("e@example.com") }, "100% ok? a&b,c;\"d\"\r\ne", " ");
+                new[] { new VelmerenMailAddress("e@example.com") }, "100% ok? a&b,c;\"d\"\r\ne\nf#g", " ");
 
-            Assert.Equal("mailto:a@example.com,b@example.com?subject=100%25 ok%3f a%26b%2cc%3b%22d%22%0d%0ae"
+            Assert.Equal("mailto:a@example.com,b@example.com?subject=100%25%20ok%3f%20a%26b%2cc%3b%22d%22%0d%0ae%0af%23g"
                 + "&from=%8eR%93c<from@example.com>&cc=c@example.com,d@example.com&bcc=e@example.com", OpenedUrl());
         }
 

@@ -96,7 +96,7 @@ namespace Velmeren.Tests.Message
         [InlineData("W0001", "注意 [W0001]", "注意", "Yes,No,Cancel", "Cancel", "Warning", false)]
         [InlineData("E0001", "強注意 [E0001]", "強注意", "OK", "OK", "Warning", true)]
         [InlineData("Z0001", "重要 [Z0001]", "区分なし", "OK", "OK", "Error", true)]
-        [InlineData("X9999", "重要", "メッセージが見つかりません。（メッセージID：X9999）", "OK", "OK", "Error", true)]
+        [InlineData("X9999", "重要", "メッセージが見つかりません。（メッセージID：X9999）", "OK", "OK", "Error", false)]
         public void BoxFollowsCategoryAndConfiguredButtons(string id, string caption, string text, string buttons, string defaultButton, string icon, bool answer)
         {
             bool result = Show(() => VelmerenMessage.ShowQuestionMessage(id), out Box box);

@@ -256,9 +256,9 @@ namespace torsario.Common.Csv {
                 value = value.Replace(newLine, string.Empty);
             }
 
-            // A value is quoted when it holds the newline or delimiter text, unless it already
-            // starts and ends with a quote, in which case it is written unchanged.
-            if ((value.IndexOf(newLine) != -1 || value.IndexOf(delimiter) != -1)
+            // A value is quoted when it holds the newline text, a CR or LF, or the delimiter,
+            // unless it already starts and ends with a quote, in which case it is written unchanged.
+            if ((value.IndexOf(newLine) != -1 || value.IndexOfAny(new[] { '\r', '\n' }) != -1 || value.IndexOf(delimiter) != -1)
                     && !(value.StartsWith(CsvUtility.Surrounder) && value.EndsWith(CsvUtility.Surrounder))) {
                 // Inner quotes are doubled to match the reader's "" escape, e.g. a,"b becomes
                 // "a,""b".
