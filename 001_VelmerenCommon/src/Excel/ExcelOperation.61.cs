@@ -1,8 +1,0 @@
-using System;
-
-namespace Velmeren.Common.Excel
-{
-    public partial class ExcelOperation : IDisposable
-    {
-    }
-}
