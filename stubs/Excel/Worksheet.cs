@@ -208,9 +208,8 @@ namespace ExcelStandIn
 
     public class PageBreak
     {
-        internal PageBreak(CellRange location) { this.location = location; }
-        // Lower case: ExcelOperation spells it so, and late binding to a .NET object is case-sensitive.
-        public CellRange location { get; }
+        internal PageBreak(CellRange location) { this.Location = location; }
+        public CellRange Location { get; }
     }
 
     public class Shapes

@@ -16,16 +16,13 @@ namespace Velmeren.Common.Excel
         /// <param name="column"></param>
         public void AddPicture(ExcelImageInfo imgInfo, int row, int column)
         {
-            // The temp file is created here but its path is never passed on; the image itself goes
-            // to the overload below, which does its own handling.
             using (ComStack comStack = new ComStack())
-            using (ImageTempFileCreater tempFile = new ImageTempFileCreater(imgInfo.Image))
             {
                 // Every COM object from the sheet, including the intermediate Cells collection, is
                 // pushed onto comStack so it is released when the block ends; chaining
                 // excelSheet.Cells[row, column] directly would leak the Cells reference.
-                var shape = comStack.Add(excelSheet.Shapes);
-                this.AddPicture(imgInfo.Image, shape, comStack.Add(comStack.Add(excelSheet.Cells)[row, column]), imgInfo.LinkToFile, imgInfo.SaveWithDocument, imgInfo.PictureSize, imgInfo.PictureAlignment);
+                var shapes = comStack.Add(excelSheet.Shapes);
+                this.AddPicture(imgInfo.Image, shapes, comStack.Add(comStack.Add(excelSheet.Cells)[row, column]), imgInfo.LinkToFile, imgInfo.SaveWithDocument, imgInfo.PictureSize, imgInfo.PictureAlignment);
             }
         }
 
@@ -43,8 +40,8 @@ namespace Velmeren.Common.Excel
             // returns, so they must not be kept past this block.
             using (ComStack comStack = new ComStack())
             {
-                var shape = comStack.Add(excelSheet.Shapes);
-                this.AddPicture(img, shape, comStack.Add(comStack.Add(excelSheet.Cells)[row, column]), pictureSize, pictureAlignment);
+                var shapes = comStack.Add(excelSheet.Shapes);
+                this.AddPicture(img, shapes, comStack.Add(comStack.Add(excelSheet.Cells)[row, column]), pictureSize, pictureAlignment);
             }
 
 

@@ -67,9 +67,9 @@ namespace Velmeren.Common.Excel
             if (excelWorkbooks == null)
                 Run();
 
-            string str = excelWorkbooks.Add(xlWBATemplate).Name;
+            string workbookName = excelWorkbooks.Add(xlWBATemplate).Name;
             setWorkBook();
-            return str;
+            return workbookName;
         }
 
         /// <summary>
@@ -84,9 +84,9 @@ namespace Velmeren.Common.Excel
 
             // Workbooks.Add with a path makes a new workbook from that file as a template, so its
             // name may differ from the file's.
-            string str = excelWorkbooks.Add(bookPath).Name;
+            string workbookName = excelWorkbooks.Add(bookPath).Name;
             setWorkBook();
-            return str;
+            return workbookName;
         }
         #endregion
 

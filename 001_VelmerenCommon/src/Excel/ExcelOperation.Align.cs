@@ -17,8 +17,8 @@ namespace Velmeren.Common.Excel
                 var cells = stack.Add(excelSheet.Cells);
                 // The range spans the rectangle whose corners are the two cells, both included.
                 // Each corner cell is added to the stack so it is disposed with the stack.
-                var xrng1 = stack.Add(excelSheet.Range[stack.Add(cells[row1, column1]), stack.Add(cells[row2, column2])]);
-                xrng1.VerticalAlignment = valign;
+                var range = stack.Add(excelSheet.Range[stack.Add(cells[row1, column1]), stack.Add(cells[row2, column2])]);
+                range.VerticalAlignment = valign;
             }
         }
         public void SetAlign(string cell, XlHAlign halign, XlVAlign valign, int indentLevel = 0)

@@ -10,12 +10,12 @@ namespace Velmeren.Common.Excel
         /// </summary>
         public void SetBorder(string cell1, string cell2, XlBordersIndex bordersIndex, XlLineStyle lineStyle, XlBorderWeight borderWeight)
 		{
-			using (var excelWindow = new ComStack())
+			using (var comStack = new ComStack())
 			{
-				dynamic range = excelWindow.Add(excelSheet.Range[cell1, cell2]);
+				dynamic range = comStack.Add(excelSheet.Range[cell1, cell2]);
 				// The Borders collection is tracked separately from the single border taken from
 				// it, so both get released.
-				dynamic border = excelWindow.Add(excelWindow.Add(range.Borders)[bordersIndex]);
+				dynamic border = comStack.Add(comStack.Add(range.Borders)[bordersIndex]);
 				border.Weight = borderWeight;
 				border.LineStyle = lineStyle;
 			}
@@ -23,13 +23,13 @@ namespace Velmeren.Common.Excel
 
 		public void SetBorder(int row1, int column1, int row2, int column2, XlBordersIndex bordersIndex, XlLineStyle lineStyle)
 		{
-			using (var excelWindow = new ComStack())
+			using (var comStack = new ComStack())
 			{
-				dynamic cells = excelWindow.Add(excelSheet.Cells);
+				dynamic cells = comStack.Add(excelSheet.Cells);
 				// Corner cells are tracked too, since each indexer call yields its own automation
 				// object.
-				dynamic range = excelWindow.Add(excelSheet.Range[excelWindow.Add(cells[row1, column1]), excelWindow.Add(cells[row2, column2])]);
-				dynamic border = excelWindow.Add(excelWindow.Add(range.Borders)[bordersIndex]);
+				dynamic range = comStack.Add(excelSheet.Range[comStack.Add(cells[row1, column1]), comStack.Add(cells[row2, column2])]);
+				dynamic border = comStack.Add(comStack.Add(range.Borders)[bordersIndex]);
 				border.LineStyle = lineStyle;
 			}
 		}

@@ -17,18 +17,18 @@ namespace Velmeren.Common.Excel
             using (ComStack c = new ComStack())
             {
                 // Get Range
-                dynamic ws_ = c.Add(excelSheet.Cells);
+                dynamic cells = c.Add(excelSheet.Cells);
 
                 // Set Border
-                dynamic range_ = c.Add(excelSheet.Range[c.Add(ws_[row1, column1]), c.Add(ws_[row2, column2])]);
+                dynamic range = c.Add(excelSheet.Range[c.Add(cells[row1, column1]), c.Add(cells[row2, column2])]);
 
                 // Both the Borders collection and the selected border are tracked, since each is a
                 // separate COM reference.
-                dynamic border_ = c.Add(c.Add(range_.Borders)[bordersIndex]);
+                dynamic border = c.Add(c.Add(range.Borders)[bordersIndex]);
 
-                border_.Weight = borderWeight;
+                border.Weight = borderWeight;
 
-                border_.LineStyle = lineStyle;
+                border.LineStyle = lineStyle;
             }
         }
 
@@ -37,10 +37,10 @@ namespace Velmeren.Common.Excel
             using (ComStack c = new ComStack())
             {
                 // Get Range
-                dynamic range_ = c.Add(excelSheet.Range[cell1, cell2]);
+                dynamic range = c.Add(excelSheet.Range[cell1, cell2]);
 
                 // BorderAround is a method of the range that draws the border itself.
-                range_.BorderAround(lineStyle, borderWeight);
+                range.BorderAround(lineStyle, borderWeight);
             }
         }
     }

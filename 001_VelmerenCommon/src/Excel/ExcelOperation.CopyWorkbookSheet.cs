@@ -12,8 +12,7 @@ namespace Velmeren.Common.Excel
             {
                 // Copy takes (Before, After), so passing the anchor second places the copy after
                 // it.
-                object missing = Type.Missing;
-                workbook1.Sheets[sheetName1].Copy(missing, workbook2.Sheets[sheetName2]);
+                workbook1.Sheets[sheetName1].Copy(Type.Missing, workbook2.Sheets[sheetName2]);
                 count++;
             }
             else

@@ -197,14 +197,14 @@ namespace Velmeren.Common.Excel
                 return new object[,] { { value } };
             }
 
-            object[,] _values = new object[values.GetLength(0), values.GetLength(1)];
+            object[,] zeroBasedValues = new object[values.GetLength(0), values.GetLength(1)];
             // Excel returns cell value arrays with 1-based bounds, so copying from index 1 starts
             // at the first element and moves every element into a 0-based array of the same shape.
             // For example, a 2x3 block indexed [1..2,1..3] becomes [0..1,0..2] with the same
             // values.
-            System.Array.ConstrainedCopy(values, 1, _values, 0, values.Length);
+            System.Array.ConstrainedCopy(values, 1, zeroBasedValues, 0, values.Length);
 
-            return _values;
+            return zeroBasedValues;
         }
 
         private ExcelCell createExcelCell(ComStack com, dynamic range)

@@ -16,11 +16,11 @@ namespace Velmeren.Common.Excel
             {
                 // Width and height of -1 keep the picture's own size. Shapes is pushed onto the
                 // ComStack so it is released when the using block ends.
-                var ret = com.Add(excelSheet.Shapes).AddPicture(path, linkToFile, saveWithDocument, left, top, -1f, -1f);
+                var picture = com.Add(excelSheet.Shapes).AddPicture(path, linkToFile, saveWithDocument, left, top, -1f, -1f);
                 // Scaling by 1 relative to the original size, rather than the current size, makes
                 // the picture show at full scale.
-                ret.ScaleHeight(1f, MsoTriState.msoTrue);
-                ret.ScaleWidth(1f, MsoTriState.msoTrue);
+                picture.ScaleHeight(1f, MsoTriState.msoTrue);
+                picture.ScaleWidth(1f, MsoTriState.msoTrue);
             }
         }
 

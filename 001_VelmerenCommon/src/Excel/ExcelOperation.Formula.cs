@@ -8,11 +8,11 @@ namespace Velmeren.Common.Excel
         {
             using (ComStack comStack = new ComStack())
             {
-                var x = comStack.Add(excelSheet.Cells);
+                var cells = comStack.Add(excelSheet.Cells);
                 // Each intermediate automation object, the two corner cells and the range, is
                 // pushed onto the stack so it is released when the using block ends; an unreleased
                 // reference can keep the spreadsheet process alive.
-                comStack.Add(excelSheet.Range[comStack.Add(x[row1, column1]), comStack.Add(x[row2, column2])]).ClearContents();
+                comStack.Add(excelSheet.Range[comStack.Add(cells[row1, column1]), comStack.Add(cells[row2, column2])]).ClearContents();
             }
         }
 

@@ -12,19 +12,19 @@ namespace Velmeren.Common.Excel
                 // objects are released when the using block ends.
                 dynamic currentFont = c.Add(c.Add(c.Add(excelSheet.Cells)[row, column]).Font);
                 // The bits match FontStyle flags: Bold is 1, Italic is 2 and Underline is 4.
-                int type = 0;
+                int style = 0;
                 if (currentFont.Bold)
-                    type++;
+                    style++;
                 if (currentFont.Italic)
-                    type += 2;
+                    style += 2;
                 // Only single, double and double-accounting underlines set the Underline flag.
                 if (currentFont.Underline == (int)XlUnderlineStyle.Double
                     || currentFont.Underline == (int)XlUnderlineStyle.Single
                     || currentFont.Underline == (int)XlUnderlineStyle.DoubleAccounting)
                 {
-                    type += 4;
+                    style += 4;
                 }
-                return new System.Drawing.Font((string)(currentFont.Name), (float)(currentFont.Size), (System.Drawing.FontStyle)type);
+                return new System.Drawing.Font((string)(currentFont.Name), (float)(currentFont.Size), (System.Drawing.FontStyle)style);
             }
         }
     }

@@ -24,11 +24,11 @@ namespace Velmeren.Common.Excel
 		{
 			using (ComStack stack = new ComStack())
 			{
-				var range = stack.Add(excelSheet.Cells);
+				var cells = stack.Add(excelSheet.Cells);
 				// Corners are fetched as separate cell objects so each can be released.
 				object values = stack.Add(excelSheet.Range[
-                    stack.Add(range[row, column]),
-                    stack.Add(range.SpecialCells[XlCellType.LastCell])
+                    stack.Add(cells[row, column]),
+                    stack.Add(cells.SpecialCells[XlCellType.LastCell])
 				]).Value2;
 				return values == null ? new object[0, 0] : convertValuesArray(values);
 			}

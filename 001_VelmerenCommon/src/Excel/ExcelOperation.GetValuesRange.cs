@@ -18,10 +18,10 @@ namespace Velmeren.Common.Excel
             // the using block ends, including on exceptions.
             using (ComStack c = new ComStack())
             {
-                object obj = c.Add(excelSheet.Range[cell1, cell2]).Value;
+                object values = c.Add(excelSheet.Range[cell1, cell2]).Value;
 
                 // A null Value yields an empty 0x0 table instead of null.
-                return obj == null ? new object[0, 0] : convertValuesArray(obj);
+                return values == null ? new object[0, 0] : convertValuesArray(values);
             }
         }
 
@@ -36,14 +36,14 @@ namespace Velmeren.Common.Excel
         {
             using (ComStack c = new ComStack())
             {
-                dynamic range = c.Add(excelSheet.Cells);               //  範囲取得
+                dynamic cells = c.Add(excelSheet.Cells);               //  範囲取得
 
                 // Each corner cell is also registered so it is released; passing the two corners
                 // to Range selects the block between them.
-                object obj = c.Add(excelSheet.Range[c.Add(range[row1, column1]), c.Add(range[row2, column2])]).Value;
+                object values = c.Add(excelSheet.Range[c.Add(cells[row1, column1]), c.Add(cells[row2, column2])]).Value;
 
                 // A null Value yields an empty 0x0 table instead of null.
-                return obj == null ? new object[0, 0] : convertValuesArray(obj);
+                return values == null ? new object[0, 0] : convertValuesArray(values);
             }
         }
     }

@@ -39,7 +39,7 @@ namespace Velmeren.Common.Excel
                     {
                         // HPageBreaks is a 1-based Excel collection. A break whose location cannot
                         // be read is skipped, so the list may hold fewer rows than count.
-                        rows.Add(stack.Add(stack.Add(stack.Add(excelSheet.HPageBreaks)[i]).location).Row);
+                        rows.Add(stack.Add(stack.Add(stack.Add(excelSheet.HPageBreaks)[i]).Location).Row);
                     }
                     catch { }
                 }

@@ -11,13 +11,13 @@ namespace Velmeren.Common.Excel
             {
                 // PageSetup is fetched once and registered with the ComStack so the single COM
                 // object is released when the block ends, after all six assignments.
-                dynamic objs = m.Add(this.excelSheet.PageSetup);
-                objs.LeftHeader = leftHeader;
-                objs.CenterHeader = centerHeader;
-                objs.RightHeader = rightHeader;
-                objs.LeftFooter = leftFooter;
-                objs.CenterFooter = centerFooter;
-                objs.RightFooter = rightFooter;
+                dynamic pageSetup = m.Add(this.excelSheet.PageSetup);
+                pageSetup.LeftHeader = leftHeader;
+                pageSetup.CenterHeader = centerHeader;
+                pageSetup.RightHeader = rightHeader;
+                pageSetup.LeftFooter = leftFooter;
+                pageSetup.CenterFooter = centerFooter;
+                pageSetup.RightFooter = rightFooter;
             }
         }
 
@@ -49,24 +49,20 @@ namespace Velmeren.Common.Excel
 
         public string GetLeftHeader()
         {
-            string str;
             using (ComStack m = new ComStack())
             {
                 // The value is copied out inside the using block because disposing the ComStack
                 // releases the PageSetup object it was read from.
-                str = m.Add(this.excelSheet.PageSetup).LeftHeader;
+                return m.Add(this.excelSheet.PageSetup).LeftHeader;
             }
-            return str;
         }
 
         public string GetCenterHeader()
         {
-            string str;
             using (ComStack m = new ComStack())
             {
-                str = m.Add(this.excelSheet.PageSetup).CenterHeader;
+                return m.Add(this.excelSheet.PageSetup).CenterHeader;
             }
-            return str;
         }
     }
 }

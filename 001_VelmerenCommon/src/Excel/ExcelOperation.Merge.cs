@@ -14,7 +14,7 @@ namespace Velmeren.Common.Excel
             {
                 // The Range is added to the stack before Merge, so it is released when the using
                 // block ends.
-                comStack.Add(((dynamic)excelSheet).Range[cell1, cell2]).Merge();
+                comStack.Add(excelSheet.Range[cell1, cell2]).Merge();
 
             }
         }
@@ -24,11 +24,11 @@ namespace Velmeren.Common.Excel
             {
                 // The Cells collection is added to the stack so it is released with the range
                 // objects.
-                dynamic excelObj = comStack.Add(((dynamic)excelSheet).Cells);
+                dynamic cells = comStack.Add(excelSheet.Cells);
                 // The last cell is start plus span minus one, so a span of 1 keeps that side to
                 // the start cell. For example, row 2, column 3, rowSpan 2 and columnSpan 4 give
                 // the block from (2,3) to (3,6).
-                dynamic range = comStack.Add(((dynamic)excelSheet).Range[comStack.Add(excelObj[row, column]), comStack.Add(excelObj[row + rowSpan - 1, column + columnSpan - 1])]);
+                dynamic range = comStack.Add(excelSheet.Range[comStack.Add(cells[row, column]), comStack.Add(cells[row + rowSpan - 1, column + columnSpan - 1])]);
                 range.Merge();
             }
         }
@@ -46,7 +46,7 @@ namespace Velmeren.Common.Excel
         {
             using (ComStack comStack = new ComStack())
             {
-                comStack.Add(((dynamic)excelSheet).Range[cell1, cell2]).UnMerge();
+                comStack.Add(excelSheet.Range[cell1, cell2]).UnMerge();
             }
         }
 

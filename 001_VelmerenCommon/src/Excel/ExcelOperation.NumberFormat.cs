@@ -7,13 +7,13 @@ namespace Velmeren.Common.Excel
     {
         public void SetColumnNumberFormatLocal(int column1, int column2, string numberFormat)
         {
-            using (ComStack comBook = new ComStack())
+            using (ComStack comStack = new ComStack())
             {
                 // Columns column1 through column2 are spanned as one range, so all columns between
                 // them are included whatever order the two numbers come in. Each COM object is
-                // pushed onto comBook so it is released when the using block ends.
-                dynamic columns = comBook.Add(excelSheet.Columns);
-                comBook.Add(excelSheet.Range[comBook.Add(columns[column1]), comBook.Add(columns[column2])]).NumberFormatLocal = numberFormat;
+                // pushed onto comStack so it is released when the using block ends.
+                dynamic columns = comStack.Add(excelSheet.Columns);
+                comStack.Add(excelSheet.Range[comStack.Add(columns[column1]), comStack.Add(columns[column2])]).NumberFormatLocal = numberFormat;
             }
         }
 
@@ -25,9 +25,9 @@ namespace Velmeren.Common.Excel
 
         public void SetRowNumberFormatLocal(int row1, int row2, string numberFormat)
         {
-            using (ComStack comBook = new ComStack())
+            using (ComStack comStack = new ComStack())
             {
-                comBook.Add(comBook.Add(excelSheet.Rows)[getRangeString(row1, row2)]).NumberFormatLocal = numberFormat;
+                comStack.Add(comStack.Add(excelSheet.Rows)[getRangeString(row1, row2)]).NumberFormatLocal = numberFormat;
             }
         }
 

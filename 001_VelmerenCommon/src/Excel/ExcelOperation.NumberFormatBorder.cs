@@ -14,10 +14,10 @@ namespace Velmeren.Common.Excel
         {
             using (ComStack comstack = new ComStack())
             {
-                var range = comstack.Add(excelSheet.Cells);
+                var cells = comstack.Add(excelSheet.Cells);
                 // Each corner cell and the spanned range is pushed onto the stack so all of them
                 // are released when it is disposed.
-                comstack.Add(excelSheet.Range[comstack.Add(range[row1, column1]), comstack.Add(range[row2, column2])]).NumberFormatLocal = numberFormat;
+                comstack.Add(excelSheet.Range[comstack.Add(cells[row1, column1]), comstack.Add(cells[row2, column2])]).NumberFormatLocal = numberFormat;
             }
         }
 

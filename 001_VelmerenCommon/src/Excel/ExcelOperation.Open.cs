@@ -108,9 +108,9 @@ namespace Velmeren.Common.Excel
                 // launch Excel application and retrieve the new instance
                 this.excelApplication = Microsoft.VisualBasic.Interaction.CreateObject(ExcelProgramID);
             }
-            catch (System.Exception Ex)
+            catch (System.Exception ex)
             {
-                throw new VelmerenCommonException("ExcelNotInstalled", Ex);
+                throw new VelmerenCommonException("ExcelNotInstalled", ex);
             }
             // hide the Excel window
             this.Visible = false;

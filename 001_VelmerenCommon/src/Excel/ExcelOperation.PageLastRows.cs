@@ -39,7 +39,7 @@ namespace Velmeren.Common.Excel
                         // gives the last row of the current page. Each COM object is pushed on
                         // comStack so it is released when the using block ends. A break whose
                         // lookup throws is skipped, so the list may hold fewer entries than count.
-                        rowsIndex.Add(comStack.Add(comStack.Add(comStack.Add(excelSheet.HPageBreaks)[i]).location).Row - 1);
+                        rowsIndex.Add(comStack.Add(comStack.Add(comStack.Add(excelSheet.HPageBreaks)[i]).Location).Row - 1);
                     }
                     catch
                     { }
@@ -74,7 +74,7 @@ namespace Velmeren.Common.Excel
                     try
                     {
                         // Location minus one is the last column of the page.
-                        columnsIndex.Add(comStack.Add(comStack.Add(comStack.Add(excelSheet.VPageBreaks)[i]).location).Column - 1);
+                        columnsIndex.Add(comStack.Add(comStack.Add(comStack.Add(excelSheet.VPageBreaks)[i]).Location).Column - 1);
                     }
                     catch
                     { }

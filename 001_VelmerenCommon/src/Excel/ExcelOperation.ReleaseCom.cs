@@ -110,26 +110,19 @@ namespace Velmeren.Common.Excel
         /// <param name="args">引数</param>
         public void ExecuteMacro(string macro, object[] args = null)
         {
-            try
+            // On a closed instance the call silently does nothing rather than failing.
+            if (IsClosed)
             {
-                // On a closed instance the call silently does nothing rather than failing.
-                if (IsClosed)
-                {
-                    return;
-                }
-
-                // More than 30 arguments is rejected before anything runs in the workbook.
-                if (args != null && args.Count() > 30)
-                {
-                    throw new VelmerenCommonException("macro argument count over!!");
-                }
-
-                Microsoft.VisualBasic.Interaction.CallByName(this.excelApplication, "Run", Microsoft.VisualBasic.CallType.Method, new object[] { macro }.Concat(args ?? new object[0]).ToArray());
+                return;
             }
-            catch
+
+            // More than 30 arguments is rejected before anything runs in the workbook.
+            if (args != null && args.Count() > 30)
             {
-                throw;
+                throw new VelmerenCommonException("macro argument count over!!");
             }
+
+            Microsoft.VisualBasic.Interaction.CallByName(this.excelApplication, "Run", Microsoft.VisualBasic.CallType.Method, new object[] { macro }.Concat(args ?? new object[0]).ToArray());
         }
     }
 }

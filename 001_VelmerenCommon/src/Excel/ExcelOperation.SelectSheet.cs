@@ -145,9 +145,9 @@ namespace Velmeren.Common.Excel
             // throws.
             using (ComStack stack = new ComStack())
             {
-                dynamic dummy1 = stack.Add(excelSheets[index1]);
-                dynamic dummy2 = stack.Add(excelSheets[index2]);
-                copySheet(dummy1, dummy2, copyName, after, selected);
+                dynamic sheet1 = stack.Add(excelSheets[index1]);
+                dynamic sheet2 = stack.Add(excelSheets[index2]);
+                copySheet(sheet1, sheet2, copyName, after, selected);
             }
         }
     }

@@ -15,12 +15,12 @@ namespace Velmeren.Common.Excel
             // Every COM object fetched goes onto the stack so disposal releases them.
             using (ComStack c = new ComStack())
             {
-                dynamic existing = c.Add(excelSheet.Cells);
+                dynamic cells = c.Add(excelSheet.Cells);
                 // A 4x5 array at row 2, column 3 fills through row 5, column 7, matching the
                 // array's shape.
                 c.Add(excelSheet.Range[
-                    c.Add(existing.Item[row, column]),
-                    c.Add(existing.Item[row + data.GetLength(0) - 1, column + data.GetLength(1) - 1])]).Value = data;
+                    c.Add(cells.Item[row, column]),
+                    c.Add(cells.Item[row + data.GetLength(0) - 1, column + data.GetLength(1) - 1])]).Value = data;
                 SetImageValues(row, column, data);
             }
         }

@@ -28,8 +28,8 @@ namespace Velmeren.Common.Excel
                 {
                     // -1 for width and height makes Excel insert the picture at its original size;
                     // placement and sizing are then applied afterwards by SetPictureAlignment.
-                    dynamic val = comStack.Add(shapes.AddPicture((string)imageTempFileCreater.TempFilePath, linkToFile, saveWithDocument, (float)cell.Left, (float)cell.Top, -1f, -1f));
-                    this.SetPictureAlignment(val, cell, pictureSize, pictureAlignment);
+                    dynamic picture = comStack.Add(shapes.AddPicture(imageTempFileCreater.TempFilePath, linkToFile, saveWithDocument, (float)cell.Left, (float)cell.Top, -1f, -1f));
+                    this.SetPictureAlignment(picture, cell, pictureSize, pictureAlignment);
                     // The cell's value is cleared only after the picture is placed.
                     cell.Value = null;
                 }

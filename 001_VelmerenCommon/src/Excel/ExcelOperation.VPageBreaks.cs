@@ -15,13 +15,13 @@ namespace Velmeren.Common.Excel
             {
                 var result = new List<int>();
 
-                var svw = ActiveWindowView;
-                var svr = GetActivateCell();
-                var lastcell = GetLastCell();
+                var windowView = ActiveWindowView;
+                var activeCell = GetActivateCell();
+                var lastCell = GetLastCell();
 
                 // Breaks are read in page-break preview with the last used cell active.
-                if (svw != XlWindowView.xlPageBreakPreview) ActiveWindowView = XlWindowView.xlPageBreakPreview;
-                SetActivateCell(lastcell.Row, lastcell.Column);
+                if (windowView != XlWindowView.xlPageBreakPreview) ActiveWindowView = XlWindowView.xlPageBreakPreview;
+                SetActivateCell(lastCell.Row, lastCell.Column);
 
                 var count = GetVPageBreaksCount();
                 for (var i = 1; i <= count; i++)
@@ -30,7 +30,7 @@ namespace Velmeren.Common.Excel
                     {
                         // A break whose location cannot be read is skipped, so the list may be
                         // shorter than the count.
-                        result.Add(cs.Add(cs.Add(cs.Add(excelSheet.VPageBreaks)[i]).location).Column);
+                        result.Add(cs.Add(cs.Add(cs.Add(excelSheet.VPageBreaks)[i]).Location).Column);
                     }
                     catch
                     {
@@ -38,8 +38,8 @@ namespace Velmeren.Common.Excel
                     }
                 }
 
-                if (svw != XlWindowView.xlPageBreakPreview) ActiveWindowView = svw;
-                SetActivateCell(svr.Row, svr.Column);
+                if (windowView != XlWindowView.xlPageBreakPreview) ActiveWindowView = windowView;
+                SetActivateCell(activeCell.Row, activeCell.Column);
                 return result;
             }
         }
@@ -53,10 +53,7 @@ namespace Velmeren.Common.Excel
         }
         public ExcelPageBreaks GetPageBreaks()
         {
-            using (var cs = new ComStack())
-            {
-                return new ExcelPageBreaks(GetHPageBreaks(), GetVPageBreaks());
-            }
+            return new ExcelPageBreaks(GetHPageBreaks(), GetVPageBreaks());
         }
     }
 }

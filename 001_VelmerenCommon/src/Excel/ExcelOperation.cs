@@ -175,21 +175,21 @@ namespace Velmeren.Common.Excel
 			get
 			{
 				// COM オブジェクトのインデックスは 1 から始まる
-				int get_Workbook_index = 1;
+				int index = 1;
 				// Count is re-read through the late-bound Workbooks handle on each pass. This
 				// throws if no workbooks collection has been attached.
-				while (get_Workbook_index <= this.excelWorkbooks.Count)
+				while (index <= this.excelWorkbooks.Count)
 				{
 					// Workbooks are matched by Name, not by reference, so the first workbook whose
 					// name equals the active one's is reported. ActiveWorkbook is read again on
 					// every pass.
-					if (this.excelWorkbooks[get_Workbook_index].Name == this.excelApplication.ActiveWorkbook.Name)
+					if (this.excelWorkbooks[index].Name == this.excelApplication.ActiveWorkbook.Name)
 					{
 						// アクティブなワークブックを見つけた場合は、そのインデックスを返す
-						return get_Workbook_index;
+						return index;
 					}
 
-					get_Workbook_index++;
+					index++;
 				}
 
 				// ワークブックの数を超えた場合は、アクティブなワークブックは
