@@ -83,12 +83,10 @@ namespace Velmeren.FormControl {
             // effect until a screen assigns one.
             this.SpreadForeColor = Color.Empty;
             this.SpreadBackColor = Color.Empty;
-            // SpreadLockBackColor and SpreadNullBackColor are not assigned here and start as
-            // Color.Empty, the default of the Color struct.
             this.SpreadLockForeColor = Color.Empty;
-            this.SpreadLockForeColor = Color.Empty;
+            this.SpreadLockBackColor = Color.Empty;
             this.SpreadNullForeColor = Color.Empty;
-            this.SpreadNullForeColor = Color.Empty;
+            this.SpreadNullBackColor = Color.Empty;
             // Alpha 180 of 255 makes the added, changed and deleted row markers partly
             // transparent.
             this.SpreadAddBackColor = Color.FromArgb(180, 128, 255, 255);

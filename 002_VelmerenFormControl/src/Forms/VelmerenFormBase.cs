@@ -467,7 +467,7 @@ namespace Velmeren.FormControl.Forms
 
                                 // The current ID is stamped on before writing so the loader's ID
                                 // check passes.
-                                settings.PerpetuationSerialId = ((IPerpetuationSupport)ctl).PerpetuationSerialId;
+                                settings.PerpetuationSerialId = perpetuationCtl.PerpetuationSerialId;
 
                                 using (XmlWriter writer = XmlWriter.Create(fileName, xws))
                                 {
