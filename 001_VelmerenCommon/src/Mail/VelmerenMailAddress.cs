@@ -48,7 +48,6 @@ namespace Velmeren.Common.Mail
             StringBuilder sb = new StringBuilder();
 
             Encoding SJISEncode = Encoding.GetEncoding("Shift-JIS");
-            Encoding enc = Encoding.GetEncoding("iso-2022-jp");
 
             if (string.IsNullOrWhiteSpace(Name))
             {

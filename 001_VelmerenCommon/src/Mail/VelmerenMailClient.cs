@@ -308,7 +308,7 @@ namespace Velmeren.Common.Mail
             string strRet2 = string.Empty;
 
             Encoding JISEncoding = Encoding.GetEncoding("iso-2022-jp");
-            Encoding Utf8Encoding = Encoding.Unicode;
+            Encoding Utf16Encoding = Encoding.Unicode;
 
             try
             {
@@ -329,10 +329,10 @@ namespace Velmeren.Common.Mail
                 if (aisConvertJIS)
                 {
                     // Unicode文字列をUTF-16のbyte配列に変換
-                    byte[] Utf8Bytes = Utf8Encoding.GetBytes(strRet);
+                    byte[] Utf16Bytes = Utf16Encoding.GetBytes(strRet);
 
                     // UTF-16のbyte配列をJISコードのbyte配列に変換
-                    byte[] JISBytes = Encoding.Convert(Utf8Encoding, JISEncoding, Utf8Bytes);
+                    byte[] JISBytes = Encoding.Convert(Utf16Encoding, JISEncoding, Utf16Bytes);
 
                     // JISコードのbyte配列を文字列に変換
                     char[] JISChars = new char[JISEncoding.GetCharCount(JISBytes, 0, JISBytes.Length)];
@@ -372,8 +372,6 @@ namespace Velmeren.Common.Mail
         static bool isSetDefaultMailer()
         {
             bool blRet = false;
-            string clsValue = string.Empty;
-            string subkey = string.Empty;
 
             try
             {

@@ -60,12 +60,12 @@ namespace Velmeren.Common.Message
         {
             // Dispatch order matters only for types that overlap; each branch logs first so the
             // exception is recorded even if showing the dialog later fails.
-            if (ex is LogicException)
+            if (ex is LogicException logicException)
             {
                 // A LogicException carries its own message ID and arguments, so the dialog shows
                 // that configured message rather than a generic one.
-                VelmerenLogger.Log(((LogicException)ex).MessageId, ((LogicException)ex).MessageArgs, ex);
-                return ShowMessage(owner: owner, id: ((LogicException)ex).MessageId, args: ((LogicException)ex).MessageArgs);
+                VelmerenLogger.Log(logicException.MessageId, logicException.MessageArgs, ex);
+                return ShowMessage(owner: owner, id: logicException.MessageId, args: logicException.MessageArgs);
             }
             else if (ex is DbException)
             {
@@ -614,9 +614,7 @@ namespace Velmeren.Common.Message
         /// </summary>
         private static MessageBoxButtons GetButtons(string id, string buttons)
         {
-            string btns = buttons;
-
-            if (string.IsNullOrWhiteSpace(btns))
+            if (string.IsNullOrWhiteSpace(buttons))
             {
                 if (IsCritical(id: id))
                 {
@@ -647,7 +645,7 @@ namespace Velmeren.Common.Message
             }
             else
             {
-                switch (btns)
+                switch (buttons)
                 {
                     case "OK": return MessageBoxButtons.OK;
                     case "OKCancel": return MessageBoxButtons.OKCancel;
@@ -696,9 +694,7 @@ namespace Velmeren.Common.Message
         /// </summary>
         private static MessageBoxDefaultButton GetDefaultButton(string id, string defaultButton)
         {
-            string dBtn = defaultButton;
-
-            if (string.IsNullOrWhiteSpace(dBtn))
+            if (string.IsNullOrWhiteSpace(defaultButton))
             {
                 if (IsCritical(id: id))
                 {
@@ -727,7 +723,7 @@ namespace Velmeren.Common.Message
             }
             else
             {
-                switch (dBtn)
+                switch (defaultButton)
                 {
                     case "Button1": return MessageBoxDefaultButton.Button1;
                     case "Button2": return MessageBoxDefaultButton.Button2;

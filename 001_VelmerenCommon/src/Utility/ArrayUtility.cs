@@ -48,9 +48,9 @@ namespace Velmeren.Common.Utility {
                 return true;
             }
 
-            for (var columnc = 0; columnc < array.Length; columnc++) {
+            for (var column = 0; column < array.Length; column++) {
                 // Blank also treats whitespace-only values as empty, unlike Is1DArrayEmpty.
-                if (!string.IsNullOrWhiteSpace(Convert.ToString(array[columnc]))) {
+                if (!string.IsNullOrWhiteSpace(Convert.ToString(array[column]))) {
                     return false;
                 }
             }
@@ -64,8 +64,8 @@ namespace Velmeren.Common.Utility {
             }
 
             var resultArray = new object[1, array.Length];
-            for (var columnc = 0; columnc < array.Length; columnc++) {
-                resultArray[0, columnc] = array[columnc];
+            for (var column = 0; column < array.Length; column++) {
+                resultArray[0, column] = array[column];
             }
 
             return resultArray;
@@ -77,9 +77,9 @@ namespace Velmeren.Common.Utility {
             }
 
             var arrayLine = new object[arrays.GetLength(1)];
-            for (var columnc = 0; columnc < arrays.GetLength(1); columnc++) {
+            for (var column = 0; column < arrays.GetLength(1); column++) {
                 // x is not range-checked; an out-of-range row throws IndexOutOfRangeException.
-                arrayLine[columnc] = arrays[x, columnc];
+                arrayLine[column] = arrays[x, column];
             }
             return arrayLine;
         }
@@ -98,8 +98,8 @@ namespace Velmeren.Common.Utility {
                 return true;
             }
 
-            for (var columnc = 0; columnc < arrays.GetLength(1); columnc++) {
-                if (!string.IsNullOrEmpty(Convert.ToString(arrays[x, columnc]))) {
+            for (var column = 0; column < arrays.GetLength(1); column++) {
+                if (!string.IsNullOrEmpty(Convert.ToString(arrays[x, column]))) {
                     return false;
                 }
             }
@@ -111,8 +111,8 @@ namespace Velmeren.Common.Utility {
                 return true;
             }
 
-            for (var columnc = 0; columnc < arrays.GetLength(1); columnc++) {
-                if (!string.IsNullOrWhiteSpace(Convert.ToString(arrays[x, columnc]))) {
+            for (var column = 0; column < arrays.GetLength(1); column++) {
+                if (!string.IsNullOrWhiteSpace(Convert.ToString(arrays[x, column]))) {
                     return false;
                 }
             }

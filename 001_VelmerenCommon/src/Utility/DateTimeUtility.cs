@@ -71,8 +71,7 @@ namespace Velmeren.Common.Utility
             {
                 // The string is parsed a second time. This cannot fail, because IsParseExact has
                 // just succeeded with the same arguments.
-                DateTime result = DateTime.ParseExact(value, fromFormat, null, DateTimeStyles.None);
-                return result.ToString(toFormat);
+                return DateTime.ParseExact(value, fromFormat, null, DateTimeStyles.None).ToString(toFormat);
             }
             return value;
         }

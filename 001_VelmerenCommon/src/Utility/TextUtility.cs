@@ -102,7 +102,7 @@ namespace Velmeren.Common.Utility {
             var columns = Enum.GetNames(enumType).Length - 1;
             // Expected record length in bytes is the terminator value minus 1; e.g. members 0, 5,
             // 11 give two columns of 5 and 6 bytes and an 11-byte line when the terminator is 12.
-            var allByteLenth = ((int[])Enum.GetValues(enumType))[columns] - 1;
+            var allByteLength = ((int[])Enum.GetValues(enumType))[columns] - 1;
 
             var row = 0;
 
@@ -130,7 +130,7 @@ namespace Velmeren.Common.Utility {
 
                         // Length is checked in bytes of the given encoding, so double-byte
                         // Shift_JIS characters count as two.
-                        if (StringUtility.GetByteLength(allValue, encoding) != allByteLenth) {
+                        if (StringUtility.GetByteLength(allValue, encoding) != allByteLength) {
                             throw new FixedLengthFormatException(row, allValue);
                         }
                         var columnDic = new Dictionary<Enum, string>();
@@ -157,8 +157,7 @@ namespace Velmeren.Common.Utility {
         public static int GetLineCount(string path, Encoding encoding) {
             // The whole file is read into memory to count lines, and a trailing newline does not
             // add an empty line.
-            var allLines = File.ReadAllLines(path, encoding);
-            return allLines.Length;
+            return File.ReadAllLines(path, encoding).Length;
         }
     }
 }

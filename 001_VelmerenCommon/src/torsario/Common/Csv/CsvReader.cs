@@ -34,7 +34,7 @@ namespace torsario.Common.Csv {
         /// </summary>
         private ReadState state;
 
-        #region “構築
+        #region 構築
 
         /// <summary>
         /// 既定の改行文字 ("\r\n" 又は '\n')、フィールド区切り文字 (,)、 EOF 行無視 (真) 値で CsvReader クラスの新しいインスタンスを初期化します。

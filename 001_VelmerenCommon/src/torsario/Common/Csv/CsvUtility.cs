@@ -69,8 +69,8 @@ namespace torsario.Common.Csv {
                             break;
                         }
                         var rowList = new List<string>();
-                        for (var columnc = 0; columnc < csvReader.FieldCount; columnc++) {
-                            rowList.Add(csvReader[columnc]);
+                        for (var column = 0; column < csvReader.FieldCount; column++) {
+                            rowList.Add(csvReader[column]);
                         }
                         resultList.Add(rowList);
                     }
@@ -96,8 +96,8 @@ namespace torsario.Common.Csv {
                     }
 
                     var rowList = new List<string>();
-                    for (var columnc = 0; columnc < csvReader.FieldCount; columnc++) {
-                        rowList.Add(csvReader[columnc]);
+                    for (var column = 0; column < csvReader.FieldCount; column++) {
+                        rowList.Add(csvReader[column]);
                     }
                     resultList.Add(rowList);
                     row++;

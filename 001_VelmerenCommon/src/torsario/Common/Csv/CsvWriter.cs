@@ -305,7 +305,7 @@ namespace torsario.Common.Csv {
                 this.WriteNewLine();
             }
 
-            for (var rowc = 0; rowc < count; rowc++) {
+            for (var row = 0; row < count; row++) {
                 if (!dataReader.Read()) {
                     break;
                 }
@@ -313,8 +313,8 @@ namespace torsario.Common.Csv {
                 object[] values = null;
                 if (names != null) {
                     values = new object[names.Length];
-                    for (var columnc = 0; columnc < names.Length; columnc++) {
-                        values[columnc] = dataReader[names[columnc]];
+                    for (var column = 0; column < names.Length; column++) {
+                        values[column] = dataReader[names[column]];
                     }
                 } else {
                     values = new object[dataReader.FieldCount];
