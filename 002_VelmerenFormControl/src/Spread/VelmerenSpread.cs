@@ -133,7 +133,7 @@ namespace Velmeren.FormControl.Spread
         private ToolStripMenuItem tmiExcelAny;
         private SaveFileDialog saveFileDialog;
         private ToolStripMenuItem timSort;
-        private ToolStripMenuItem timVisivle;
+        private ToolStripMenuItem timVisible;
         private ToolStripMenuItem timSortSetting;
         private ToolStripMenuItem timSortClear;
         private ToolStripMenuItem timFrozen;
@@ -453,7 +453,7 @@ namespace Velmeren.FormControl.Spread
             {
                 // A copy of the given skin is stored. The caller's object is not kept, so later
                 // changes to it do not reach the control.
-                this.skin = new global::FarPoint.Win.Spread.SpreadSkin(value);
+                this.skin = new SpreadSkin(value);
                 this.DisplayControl();
             }
         }
@@ -591,12 +591,12 @@ namespace Velmeren.FormControl.Spread
                     {
                         // SelectNextControl is given forward = !Shift, so Tab moves to the next
                         // control and Shift+Tab to the previous one.
-                        var nextShift = !e.Shift;
+                        var forward = !e.Shift;
                         if (e.KeyCode == Keys.Tab
                             && frm.ActiveControl == this)
                         {
                             frm.SelectNextControl(
-                                this, nextShift, true, true, true);
+                                this, forward, true, true, true);
                         }
                     }
                 }
@@ -628,7 +628,7 @@ namespace Velmeren.FormControl.Spread
                     this.setFrozenMenuState();
 
                     // 表示・非表示は未実装なので非表示
-                    this.timVisivle.Visible = false;
+                    this.timVisible.Visible = false;
 
                     // クリップボードコピー機能は機能を使用する場合のみ表示する
                     this.timClipboardCopy.Visible = this.UseClipboardCopy;
@@ -674,7 +674,7 @@ namespace Velmeren.FormControl.Spread
         {
             if (e.Action == CollectionChangeAction.Add)
             {
-                var sheet = (global::FarPoint.Win.Spread.SheetView)e.Element;
+                var sheet = (SheetView)e.Element;
                 this.displayControlSheetView(sheet);
                 sheet.AutoGenerateColumns = false;
                 sheet.DataAutoCellTypes = false;
@@ -891,7 +891,7 @@ namespace Velmeren.FormControl.Spread
         /// </summary>
         /// <param name="sheet">シートオブジェクト</param>
         /// <param name="enumType">カラム情報を列挙した列挙型</param>
-        public void SetKeyColumns(global::FarPoint.Win.Spread.SheetView sheet, Type enumType)
+        public void SetKeyColumns(SheetView sheet, Type enumType)
         {
             // 設定を解除するキーカラムを取得
             Type tmpEnum = this.getColumnInfo(this.keyColumnInfo, sheet.SheetName);
@@ -969,7 +969,7 @@ namespace Velmeren.FormControl.Spread
         /// </summary>
         /// <param name="sheet">シートオブジェクト</param>
         /// <param name="enumType">カラム情報を列挙した列挙型</param>
-        public void SetRequiredColumns(global::FarPoint.Win.Spread.SheetView sheet, Type enumType)
+        public void SetRequiredColumns(SheetView sheet, Type enumType)
         {
             // 今まで設定を解除するキーカラムを取得
             Type tmpEnum = this.getColumnInfo(this.requiredColumnInfo, sheet.SheetName);
@@ -1024,7 +1024,7 @@ namespace Velmeren.FormControl.Spread
         /// </summary>
         /// <param name="sheet">シートオブジェクト</param>
         /// <param name="enumType">カラム情報を列挙した列挙型</param>
-        public void LockedColumns(global::FarPoint.Win.Spread.SheetView sheet, Type enumType)
+        public void LockedColumns(SheetView sheet, Type enumType)
         {
             Type tmpEnum = this.getColumnInfo(this.lockedColumnInfo, sheet.SheetName);
 
@@ -1076,7 +1076,7 @@ namespace Velmeren.FormControl.Spread
         /// </summary>
         /// <param name="sheet">シートオブジェクト</param>
         /// <param name="enumType">カラム情報を列挙した列挙型</param>
-        public void HiddenColumns(global::FarPoint.Win.Spread.SheetView sheet, Type enumType)
+        public void HiddenColumns(SheetView sheet, Type enumType)
         {
             Type tmpEnum = this.getColumnInfo(this.hiddenColumnInfo, sheet.SheetName);
 
@@ -1130,7 +1130,7 @@ namespace Velmeren.FormControl.Spread
         /// </summary>
         /// <param name="sheet">シートオブジェクト</param>
         /// <param name="enumType">カラム情報を列挙した列挙型</param>
-        public void BindDataColumns(global::FarPoint.Win.Spread.SheetView sheet, Type enumType)
+        public void BindDataColumns(SheetView sheet, Type enumType)
         {
             if (enumType != null)
             {
@@ -1198,7 +1198,7 @@ namespace Velmeren.FormControl.Spread
         /// <param name="hiddenEnumType">非表示カラムを列挙した列挙型</param>
         /// <param name="dataEnumType">データカラムを列挙した列挙型</param>
         public void SettingColumns(
-            global::FarPoint.Win.Spread.SheetView sheet,
+            SheetView sheet,
             Type keyEnumType,
             Type requiredEnumType,
             Type lockedEnumType,
@@ -1779,7 +1779,7 @@ namespace Velmeren.FormControl.Spread
                         excel.AutoFilter(lastRow);
 
                         // 印刷ページ設定
-                        excel.SetPrintTitleRows($"${1}:${lastRow}");
+                        excel.SetPrintTitleRows($"$1:${lastRow}");
 
                         // 保存
                         excel.Save();
@@ -1837,20 +1837,18 @@ namespace Velmeren.FormControl.Spread
                     && !(cellType is CurrencyCellType)
                     && !(cellType is PercentCellType))
                 {
-                    var tmpCellType = cellType;
+                    var textCellType = new TextCellType();
 
-                    var tmpTextCellType = new TextCellType();
-
-                    if (tmpCellType is IShrinkToFitSupport)
+                    if (cellType is IShrinkToFitSupport)
                     {
-                        tmpTextCellType.ShrinkToFit = ((IShrinkToFitSupport)tmpCellType).ShrinkToFit;
+                        textCellType.ShrinkToFit = ((IShrinkToFitSupport)cellType).ShrinkToFit;
                     }
-                    if (tmpCellType is IWordWrapSupport)
+                    if (cellType is IWordWrapSupport)
                     {
-                        tmpTextCellType.WordWrap = ((IWordWrapSupport)tmpCellType).WordWrap;
+                        textCellType.WordWrap = ((IWordWrapSupport)cellType).WordWrap;
                     }
 
-                    sheet.Columns[i].CellType = tmpTextCellType;
+                    sheet.Columns[i].CellType = textCellType;
                 }
 
                 // Values are read from the live ActiveSheet by GetText, not from the clone, so the
@@ -1987,7 +1985,7 @@ namespace Velmeren.FormControl.Spread
                     newRow.ForeColor = oldRow.ForeColor == System.Drawing.Color.Empty ? sheet.ColumnFooter.DefaultStyle.ForeColor : oldRow.ForeColor;
                     newRow.HorizontalAlignment = oldRow.HorizontalAlignment == CellHorizontalAlignment.General ? sheet.ColumnFooter.DefaultStyle.HorizontalAlignment : oldRow.HorizontalAlignment;
                     newRow.VerticalAlignment = oldRow.VerticalAlignment == CellVerticalAlignment.General ? sheet.ColumnFooter.DefaultStyle.VerticalAlignment : oldRow.VerticalAlignment;
-                    newRow.VisualStyles = oldRow.VisualStyles == global::FarPoint.Win.VisualStyles.Auto ? sheet.ColumnFooter.DefaultStyle.VisualStyles : oldRow.VisualStyles;
+                    newRow.VisualStyles = oldRow.VisualStyles == VisualStyles.Auto ? sheet.ColumnFooter.DefaultStyle.VisualStyles : oldRow.VisualStyles;
                 }
             }
 
@@ -2104,13 +2102,13 @@ namespace Velmeren.FormControl.Spread
         protected virtual void openFile(string path)
         {
             // Mono opens no document by itself, so on Unix the file goes to xdg-open.
-            var tmpProcess = Environment.OSVersion.Platform == PlatformID.Unix ? System.Diagnostics.Process.Start("xdg-open", "\"" + path + "\"") : System.Diagnostics.Process.Start(path);
-            if (tmpProcess != null)
+            var process = Environment.OSVersion.Platform == PlatformID.Unix ? Process.Start("xdg-open", "\"" + path + "\"") : Process.Start(path);
+            if (process != null)
             {
                 // Waits up to 10 seconds (10000 ms) for the opened program. Process.Start can
                 // return null when no new process is started, and then nothing waits.
-                tmpProcess.WaitForExit(10000);
-                tmpProcess.Dispose();
+                process.WaitForExit(10000);
+                process.Dispose();
             }
         }
 
@@ -2301,22 +2299,15 @@ namespace Velmeren.FormControl.Spread
             {
                 IInterfaceRenderer defaultRenderer = new EnhancedInterfaceRenderer();
                 IScrollBarRenderer defaultScrollBarRenderer = new EnhancedScrollBarRenderer();
-                IFocusIndicatorRenderer defaultFocuseIndicatorRenderer = new SolidFocusIndicatorRenderer(System.Drawing.Color.DeepSkyBlue, 2);
+                IFocusIndicatorRenderer defaultFocusIndicatorRenderer = new SolidFocusIndicatorRenderer(System.Drawing.Color.DeepSkyBlue, 2);
                 ISelectionRenderer defaultSelectionRenderer = new DefaultSelectionRenderer();
 
-                var tmpDefault = new StyleInfo();
-                var defaultStyle = new NamedStyle("Default", "DataAreaDefault", tmpDefault);
+                var defaultStyle = new NamedStyle("Default", "DataAreaDefault", new StyleInfo());
+                var rowHeaderStyle = new NamedStyle("RowHeaders", "RowHeaderEnhanced", new StyleInfo());
+                var columnHeaderStyle = new NamedStyle("ColumnHeaders", "ColumnHeaderEnhanced", new StyleInfo());
+                var cornerHeaderStyle = new NamedStyle("CornerHeaders", "CornerEnhanced", new StyleInfo());
 
-                var tmpRowHeaders = new StyleInfo();
-                var rowHeaderStyle = new NamedStyle("RowHeaders", "RowHeaderEnhanced", tmpRowHeaders);
-
-                var tmpColumnHeaders = new StyleInfo();
-                var columnHeaderStyle = new NamedStyle("ColumnHeaders", "ColumnHeaderEnhanced", tmpColumnHeaders);
-
-                var tmpCornerHeaders = new StyleInfo();
-                var cornerHeaderStyle = new NamedStyle("CornerHeaders", "CornerEnhanced", tmpCornerHeaders);
-
-                var velmerenGridSkin = new SpreadSkin("MySkin", defaultRenderer, defaultScrollBarRenderer, defaultFocuseIndicatorRenderer, defaultSelectionRenderer, defaultStyle, columnHeaderStyle, rowHeaderStyle, cornerHeaderStyle);
+                var velmerenGridSkin = new SpreadSkin("MySkin", defaultRenderer, defaultScrollBarRenderer, defaultFocusIndicatorRenderer, defaultSelectionRenderer, defaultStyle, columnHeaderStyle, rowHeaderStyle, cornerHeaderStyle);
 
                 velmerenGridSkin.Apply(this);
             }
@@ -2691,7 +2682,7 @@ namespace Velmeren.FormControl.Spread
             this.timSort = new System.Windows.Forms.ToolStripMenuItem();
             this.timSortSetting = new System.Windows.Forms.ToolStripMenuItem();
             this.timSortClear = new System.Windows.Forms.ToolStripMenuItem();
-            this.timVisivle = new System.Windows.Forms.ToolStripMenuItem();
+            this.timVisible = new System.Windows.Forms.ToolStripMenuItem();
             this.timFrozen = new System.Windows.Forms.ToolStripMenuItem();
             this.timFrozenCell = new System.Windows.Forms.ToolStripMenuItem();
             this.timFrozenColumn = new System.Windows.Forms.ToolStripMenuItem();
@@ -2708,7 +2699,7 @@ namespace Velmeren.FormControl.Spread
             this.tmiExcel,
             this.timCsv,
             this.timSort,
-            this.timVisivle,
+            this.timVisible,
             this.timFrozen,
             this.timClipboardCopy});
             this.cmsMenu.Name = "cmsMenu";

@@ -290,7 +290,7 @@ namespace Velmeren.Tests.FormControl
                 if (shown)
                 {
                     Assert.All(new[] { "tmiExcel", "timCsv", "timSort", "timFrozen", "timClipboardCopy" }, item => Assert.Equal(use, spread.Item(item).Available));
-                    Assert.False(spread.Item("timVisivle").Available);
+                    Assert.False(spread.Item("timVisible").Available);
                 }
                 form.Close();
             });
