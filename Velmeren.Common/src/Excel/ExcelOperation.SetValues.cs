@@ -21,11 +21,11 @@ namespace Velmeren.Common.Excel
         /// <returns>文字列</returns>
         public string GetText(int row, int column)
         {
-            using (ComStack _comStack = new ComStack())
+            using (ComStack comStack = new ComStack())
             {
                 // Both the Cells collection and the single cell are pushed onto the stack so they
                 // are released when it is disposed. A null Text becomes an empty string.
-                return ConvertUtility.ToString(_comStack.Add(_comStack.Add(excelSheet.Cells)[row, column]).Text, string.Empty);
+                return ConvertUtility.ToString(comStack.Add(comStack.Add(excelSheet.Cells)[row, column]).Text, string.Empty);
             }
         }
 
@@ -48,9 +48,9 @@ namespace Velmeren.Common.Excel
         /// <param name="value">値</param>
         public void SetValue(int row, int column, object value)
         {
-            using (ComStack _comStack = new ComStack())
+            using (ComStack comStack = new ComStack())
             {
-                _comStack.Add(_comStack.Add(excelSheet.Cells)[row, column]).Value = value;
+                comStack.Add(comStack.Add(excelSheet.Cells)[row, column]).Value = value;
             }
         }
 
@@ -62,12 +62,12 @@ namespace Velmeren.Common.Excel
         /// <param name="value">値</param>
         public void SetValues(string cell1, string cell2, object value)
         {
-            using (ComStack _comStack = new ComStack())
+            using (ComStack comStack = new ComStack())
             {
-                var cells = _comStack.Add(excelSheet.Cells);
+                var cells = comStack.Add(excelSheet.Cells);
                 // Cells and the range are on the stack before the write, so they are released
                 // even if the assignment throws.
-                var range = _comStack.Add(cells.Range[cell1, cell2]);
+                var range = comStack.Add(cells.Range[cell1, cell2]);
                 // One value assigned to a multi-cell range fills every cell with it; an array
                 // fills cells by position.
                 range.Value = value;
